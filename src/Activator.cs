@@ -1,0 +1,28 @@
+/*
+ * Starts the assigned Switcher's stage sequence on the first Update only; fst keeps it from being
+ * called again.
+ */
+using UnityEngine;
+
+using StagePack;
+
+public class Activator : MonoBehaviour {
+	
+	public Switcher switcher;
+	
+	bool fst=true;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+		if(fst){
+			fst=false;
+			switcher.Play();
+		}
+	
+	}
+}

@@ -1,0 +1,2 @@
+public delegate void BackEndCallbackStr(CommResult cr, string msg);
+public delegate void BackEndCallback(CommResult cr);

@@ -1,0 +1,4 @@
+public enum FXID
+{
+	PROP_VANISH = 0,
+}

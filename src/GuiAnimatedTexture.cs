@@ -1,0 +1,139 @@
+using UnityEngine;
+using System;
+
+public class GuiAnimatedTexture : GuiTexture {
+	public enum playModes {PlayOnce,Loop,Bounce,LoopBounce,RandomFrames}; 
+	public playModes playMode;
+	
+	public string animatedTexturePath = "";
+	public float FPS = 30f;	
+	public bool playOnStart = true;
+	
+	private int currentTextureNum = 0;
+	private bool playingForward = true;
+	
+	private UnityEngine.Object[] textures;
+	private Texture2D replacingTexture;
+	private Texture2D originalTexture;
+	
+	private int playIntervalId;
+	
+	protected override void Start () {
+		base.Start();
+		
+		originalTexture = texture;
+		
+		if(animatedTexturePath=="")
+		{
+			print ("Texture Path missing in AnimatedTexture ID: " + name);	
+		}
+		else
+		{
+			textures = Resources.LoadAll(animatedTexturePath, typeof(Texture2D));
+			
+			if(playOnStart && Application.isPlaying==true)
+				Play();
+		}
+	}
+	
+	public void Play()
+	{
+		currentTextureNum = 0;
+		float cadence = 1.0f / FPS;
+		playIntervalId = Interval.SetInterval(cadence, new TimerElapsed(swapTexture),true);
+	}
+	
+	private void swapTexture(System.Object source,  EventArgs e) {
+		
+		if(textures==null || currentTextureNum>=textures.Length)
+		{
+			return;
+		}
+		
+		replacingTexture = (Texture2D)textures[currentTextureNum];
+		texture = replacingTexture;
+		switch(playMode)
+		{
+			case playModes.PlayOnce:
+			{		
+				currentTextureNum++;
+				if(currentTextureNum==textures.Length)
+				{
+					texture = originalTexture;
+					Interval.ClearInterval(playIntervalId);
+				}
+			}
+			break;
+
+			case playModes.Loop:
+			{	
+				currentTextureNum++;
+				if(currentTextureNum==textures.Length)
+				{
+					currentTextureNum=0;
+				}
+			}
+			break;
+			
+			case playModes.Bounce:
+			{
+				if(playingForward)
+				{
+					currentTextureNum++;
+					if(currentTextureNum==textures.Length)
+					{
+						currentTextureNum = currentTextureNum - 1;
+						playingForward = false;
+					}
+				} else {
+					currentTextureNum--;
+					if(currentTextureNum<0)
+					{
+						texture = originalTexture;
+						Interval.ClearInterval(playIntervalId);
+					}			
+				}
+			}
+			break;
+			
+			case playModes.LoopBounce:
+			{
+				if(playingForward)
+				{
+					currentTextureNum++;
+					if(currentTextureNum==textures.Length)
+					{
+						currentTextureNum = currentTextureNum - 1;
+						playingForward = false;
+					}
+				} else {
+					currentTextureNum--;
+					if(currentTextureNum<0)
+					{
+						currentTextureNum = currentTextureNum + 1;
+						playingForward = true;
+					}			
+				}
+			}
+			break;
+			
+			case playModes.RandomFrames:
+			{
+				currentTextureNum = randomRangeExcept(0, textures.Length, currentTextureNum);
+			}
+			break;
+		}
+		
+	}
+	
+	private int randomRangeExcept(int min, int max, int exc) {
+		if(max - min <= 1) {
+			return min;
+		}
+		int t=(int)Mathf.Floor(UnityEngine.Random.Range(min, max));
+		while(t==exc) { 
+			t=(int)Mathf.Floor(UnityEngine.Random.Range(min, max)); 
+		}
+		return (int)t;
+	}
+}

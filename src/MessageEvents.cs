@@ -1,0 +1,2 @@
+public delegate void MessageEventHandler(object sender);
+public delegate void OptionsHandler(object sender);

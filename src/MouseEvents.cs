@@ -1,0 +1,4 @@
+public delegate void MouseEventHandler(
+	object sender,
+	MouseEventArgs e
+);

@@ -1,0 +1,5 @@
+public delegate void RoadEventLimitsChangedHandler(
+	object sender,
+	float l, // left
+	float r  // right
+);

@@ -1,0 +1,5 @@
+public delegate void RoadEventPosXHandler(
+	object sender,
+	float x, 	// position
+	float hw 	// half width
+);

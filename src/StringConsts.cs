@@ -1,0 +1,40 @@
+// all texts that will be used on this platform in a link table
+public enum StringConsts
+{
+	NOT_DEF = 0, // assertion
+	
+	// splash screen 
+	STR_PLAY,	// play button on splash screen
+	// previous from back end
+	
+	// tutorial screens
+	STR_TUTORIAL_NEXT,
+	STR_TUTORIAL_PAGE1_TITLE,
+	STR_TUTORIAL_PAGE1_TEXT,
+	STR_TUTORIAL_PAGE2_TITLE,
+	STR_TUTORIAL_PAGE2_TEXT,
+	STR_TUTORIAL_PAGE3_TITLE,
+	STR_TUTORIAL_PAGE3_TEXT,
+	STR_TUTORIAL_PAGE4_TITLE,
+	STR_TUTORIAL_PAGE4_TEXT1,
+	STR_TUTORIAL_PAGE4_TEXT2,
+	STR_TUTORIAL_PAGE4_TEXT3,
+	STR_TUTORIAL_PAGE4_TEXT4,
+	STR_TUTORIAL_PAGE4_DETAIL1,
+	STR_TUTORIAL_PAGE4_DETAIL2,
+	STR_TUTORIAL_PAGE4_DETAIL3,
+	
+	// in-game
+	STR_IGM_TIP1,		// replay screen
+	STR_IGM_TIP2,
+	STR_IGM_TIP3,
+	STR_IGM_RESTART,	// buttons
+	STR_IGM_BACKTOGAME,
+	STR_SCORE_TITLE,
+	STR_SCORE_TRYAGAIN,
+	
+	// wanna leave?
+	STR_IGM_AREYOUSURE, // message
+	STR_IGM_OK,			// buttons
+	STR_IGM_CANCEL,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WinGame : BaseState
+{
+
+    public WinGame()
+    {
+    }
+}
