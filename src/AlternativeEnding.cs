@@ -26,6 +26,7 @@ public class AlternativeEnding : MonoBehaviour
         {
             if (Application.GetStreamProgressForLevel(2) == 1 && Application.loadedLevel != 2)
             {
+                DontDestroyOnLoad(gameObject);
                 Application.LoadLevel(2);
                 loadLevel = false;
             }

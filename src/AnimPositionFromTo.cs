@@ -20,6 +20,30 @@ public class AnimPositionFromTo : Tweenable {
 	
 	private GuiObject obj;
 	
+	// Use this for initialization
+	private void Awake () {
+		
+		obj = (GuiObject) gameObject.GetComponent(typeof(GuiObject));
+		
+		t = new Tween(this);
+		
+		positionOriginal = new Vector3(obj.x, obj.y, 0);
+		
+		if(modifiedOnStart)
+		{
+			originalStart = originalEnd = positionFrom;
+		}
+		else
+		{
+			originalStart = originalEnd = positionOriginal;
+		}
+		Reset();
+		
+		t.duration = positionToDuration;
+		t.func = getEasingFunction((int)easingTo);
+		t.rewind();
+	}
+	
 	// Update is called once per frame
 	private void Update () {
 		

@@ -67,4 +67,29 @@ public class AnimSizeFromTo : GuiAnimation
 		
 		start();
 	}
+	
+	public void goToSize(string id)
+	{
+		if(name==id)
+		{
+			In();
+		}
+	}
+	
+	public void comeFromSize(string id)
+	{
+		if(name==id)
+		{
+			Out();
+		}
+	}
+	
+	public void setSize(string id)
+	{
+		if(name==id)
+		{
+			goToSize(id);
+			t.fforward();
+		}
+	}
 }

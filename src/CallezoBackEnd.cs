@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using StagePack;
 
 public class CallezoBackEnd : MonoBehaviour {
 

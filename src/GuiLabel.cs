@@ -17,7 +17,7 @@ public class GuiLabel : GuiObject
 	private Rect DropShadowRect;
 	
 	
-	private string m_TextFinal;
+	private string m_TextFinal = "";
 	
 
 	public static void SetTextOn(GameObject go, string txt)

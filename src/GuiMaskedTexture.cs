@@ -44,4 +44,32 @@ public class GuiMaskedTexture : GuiObject
 			}
 		}
 	}
+	
+	public override void GuiDraw ()
+	{
+		base.GuiDraw ();
+		
+		float scaleX = (width != 0) ? finalRect.width / width : 1.0f;
+		float scaleY = (height != 0) ? finalRect.height / height : 1.0f;
+		
+		tempClip.x = finalRect.x + maskRect.x * scaleX;
+		tempClip.y = finalRect.y + maskRect.y * scaleY;
+		tempClip.width = maskRect.width * scaleX;
+		tempClip.height = maskRect.height * scaleY;
+		
+		tempClipChild.x = finalRect.x - tempClip.x;
+		tempClipChild.y = finalRect.y - tempClip.y;
+		tempClipChild.width = finalRect.width;
+		tempClipChild.height = finalRect.height;
+		
+		if (texture != null) {
+			GUI.BeginGroup(tempClip);
+			GUI.DrawTexture(tempClipChild, texture);
+			GUI.EndGroup();
+		}
+		
+		if (maskGuide) {
+			GUI.Box(tempClip, "");
+		}
+	}
 }

@@ -2,25 +2,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-class GuiComparer : IComparer<GuiObject> 
-{
-    #region IComparer<GuiObject> Members 
-    public int Compare(GuiObject left, GuiObject right) 
-	{ 
-		if (!left) return (typeof(GuiObject) == typeof(GuiObject)) ? -1 : 1;
-		if (!right) return (typeof(GuiObject) == typeof(GuiObject)) ? 1 : -1;
-		
-		return -left.finalDepth.CompareTo(right.finalDepth);
-	}
-	#endregion 
-}
-
 public class GuiObjectContainer : GuiObject
 {
 	public enum FadeType{NONE, IN, OUT};
 	
 	protected List<GuiObject> guiObjects = new List<GuiObject>();
-	private static GuiComparer comparer;
+	private static GuiComparer comparer = new GuiComparer();
 	
 	// negro
 	private bool m_CanDoFade;

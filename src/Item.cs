@@ -20,7 +20,7 @@ public class Item : MonoBehaviour
 	void 
 	OnTriggerEnter(Collider other)
 	{
-		if (other.gameObject.name == "Roadrunner" && PlayerStateMaster.instance.currentState.Name != StateId.FOCUS_ACTION_PERFORM)
+		if (other.gameObject.name == "Roadrunner" && PlayerStateMaster.instance.currentState.Name != PlayerStateMaster.FOCUS)
 		{
 			Destroy(gameObject);
 			SoundManager.PlaySound(transform.position, SndId.SND_ITEM_PICK_UP);
@@ -39,7 +39,7 @@ public class Item : MonoBehaviour
 			switch (HUDManager.GetSeedOMeterStatus())
 			{
 			case SeedOMeterStatus.Yellow :
-				if (lastStatus == SeedOMeterStatus.Gray)
+				if (lastStatus == SeedOMeterStatus.Red)
 				{
 					SoundManager.PlaySound(transform.position, SndId.SND_LEVEL_UP);
 					HUDManager.ShowSign(lastStatus);

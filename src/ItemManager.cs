@@ -87,6 +87,7 @@ public class ItemManager : MonoBehaviour
 		float basePos = 0.0f;
 		
 		GameObject newProp = (GameObject) Instantiate(item[idx].gameObject);
+		newProp.SetActiveRecursively(true);
 		
 		switch (m_ItemSide) {
 			case SpawnSide.LEFT :

@@ -37,7 +37,7 @@ public class PlayerStateMaster : MonoBehaviour
     public float minDistanceToTrap;
 
     private Vector3 m_ClampTemp;
-    private float[] m_HorizontalLimits;
+    private float[] m_HorizontalLimits = new float[2];
 
     public float turnFactor;
     

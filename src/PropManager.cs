@@ -113,6 +113,7 @@ public class PropManager : MonoBehaviour
 				break;
 			}
 			GameObject aux = (GameObject) Instantiate(newProp);
+			aux.SetActiveRecursively(true);
 			aux.name = "Prop" + m_Count;
 			m_Count++;
 			this.newProp = (Prop) aux.GetComponent(typeof(Prop));

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public enum SndType {
 
@@ -46,4 +47,143 @@ public enum SndId
 	SND_COUNTDOWN,
 	SND_GO,
 	SND_LEVEL_UP,
+}
+
+public class SoundManager : MonoBehaviour
+{
+	// One clip per SndId, in the order of the enum.
+	public AudioClip[] clips;
+
+	private static SoundManager instance;
+	private static float masterVolume = 1.0f;
+	private static float fxVolume = 1.0f;
+	private static float musicVolume = 1.0f;
+
+	private List<AudioSource> channels = new List<AudioSource>();
+	private List<AudioSource> paused = new List<AudioSource>();
+	private AudioSource music;
+	private bool musicPaused;
+
+	void Awake()
+	{
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+		music = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+		music.loop = true;
+		ApplyVolumes();
+	}
+
+	public static int PlaySound(Vector3 position, SndId id)
+	{
+		int channel = 0;
+		while(channel < instance.channels.Count && (instance.channels[channel].isPlaying || instance.paused.Contains(instance.channels[channel])))
+		{
+			channel++;
+		}
+		if(channel == instance.channels.Count)
+		{
+			instance.channels.Add((AudioSource)instance.gameObject.AddComponent(typeof(AudioSource)));
+		}
+
+		AudioSource source = instance.channels[channel];
+		source.clip = instance.clips[(int)id];
+		// the engine and turbo sounds loop until they are stopped
+		source.loop = id == SndId.SND_ROADRUNNER_ACCEL || id == SndId.SND_COYOTE_ACCEL || id == SndId.SND_TURBO_LOOP;
+		source.volume = masterVolume * fxVolume;
+		source.Play();
+		return channel;
+	}
+
+	public static void StopSound(int id)
+	{
+		instance.channels[id].Stop();
+		instance.paused.Remove(instance.channels[id]);
+	}
+
+	public static AudioSource GetChannelById(int id)
+	{
+		return instance.channels[id];
+	}
+
+	public static void PlayMusic(SndId id)
+	{
+		instance.music.clip = instance.clips[(int)id];
+		instance.music.Play();
+		instance.musicPaused = false;
+	}
+
+	public static void StopMusic()
+	{
+		instance.music.Stop();
+		instance.musicPaused = false;
+	}
+
+	public static void PauseMusic(bool pause)
+	{
+		if(pause && instance.music.isPlaying)
+		{
+			instance.music.Pause();
+			instance.musicPaused = true;
+		}
+		else if(!pause && instance.musicPaused)
+		{
+			instance.music.Play();
+			instance.musicPaused = false;
+		}
+	}
+
+	public static void PauseAll(bool pause)
+	{
+		PauseMusic(pause);
+		if(pause)
+		{
+			foreach(AudioSource source in instance.channels)
+			{
+				if(source.isPlaying)
+				{
+					source.Pause();
+					instance.paused.Add(source);
+				}
+			}
+		}
+		else
+		{
+			foreach(AudioSource source in instance.paused)
+			{
+				source.Play();
+			}
+			instance.paused.Clear();
+		}
+	}
+
+	public static float MasterVolume
+	{
+		get { return masterVolume; }
+		set { masterVolume = value; ApplyVolumes(); }
+	}
+
+	public static float FxVolume
+	{
+		get { return fxVolume; }
+		set { fxVolume = value; ApplyVolumes(); }
+	}
+
+	public static float MusicVolume
+	{
+		get { return musicVolume; }
+		set { musicVolume = value; ApplyVolumes(); }
+	}
+
+	private static void ApplyVolumes()
+	{
+		if(instance == null)
+		{
+			return;
+		}
+		foreach(AudioSource source in instance.channels)
+		{
+			source.volume = masterVolume * fxVolume;
+		}
+		instance.music.volume = masterVolume * musicVolume;
+	}
 }

@@ -90,6 +90,11 @@ public class Tailgate : BaseState
 		SwapState(CoyoteStateMaster.CRASH);
 	}
 	
+	public override void StayBehind()
+	{
+		SwapState(CoyoteStateMaster.STAYBEHIND);
+	}
+	
 	
 	public override void FixedUpdate()
 	{

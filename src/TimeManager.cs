@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TimeManager
+{
+	public static float GetDeltaTime()
+	{
+		return Time.deltaTime;
+	}
+}

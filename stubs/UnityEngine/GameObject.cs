@@ -1,0 +1,231 @@
+// Stand-in for the game engine (not the engine itself): game objects and their components, with
+// the old API's per-object active flag, component look-ups and SendMessage/BroadcastMessage.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+	public sealed class GameObject : Object
+	{
+		internal List<Component> components = new List<Component>();
+		internal bool m_Active = true;
+		internal bool kept;
+		internal bool asset;
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, new Type[0]) { }
+		public GameObject(string name, params Type[] types)
+		{
+			this.name = name;
+			AddComponent(typeof(Transform));
+			Scene.Join(this);
+			foreach (Type t in types) AddComponent(t);
+		}
+		internal GameObject(bool bare) { }
+
+		public GameObject gameObject { get { return this; } }
+		public Transform transform { get { return (Transform)components[0]; } }
+		public Renderer renderer { get { return (Renderer)GetComponent(typeof(Renderer)); } }
+		public Collider collider { get { return (Collider)GetComponent(typeof(Collider)); } }
+		public Camera camera { get { return (Camera)GetComponent(typeof(Camera)); } }
+		public Animation animation { get { return (Animation)GetComponent(typeof(Animation)); } }
+		public AudioSource audio { get { return (AudioSource)GetComponent(typeof(AudioSource)); } }
+
+		public bool active
+		{
+			get { return m_Active; }
+			set
+			{
+				if (m_Active == value) return;
+				m_Active = value;
+				Scene.ActiveChanged(this);
+			}
+		}
+		public bool activeSelf { get { return m_Active; } }
+		public void SetActive(bool value) { active = value; }
+
+		public void SetActiveRecursively(bool state)
+		{
+			active = state;
+			foreach (Transform child in transform.children.ToArray())
+				child.gameObject.SetActiveRecursively(state);
+		}
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			c.Attach(this);
+			Scene.Added(c);
+			return c;
+		}
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
+
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in components)
+				for (Type t = c.GetType(); t != null; t = t.BaseType)
+					if (t.Name == type) return c;
+			return null;
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			return components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			Component[] all = GetComponentsInChildren(type);
+			return all.Length > 0 ? all[0] : null;
+		}
+
+		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			List<Component> found = new List<Component>();
+			Collect(type, includeInactive, found);
+			return found.ToArray();
+		}
+		public T[] GetComponentsInChildren<T>() where T : Component
+		{
+			return Array.ConvertAll(GetComponentsInChildren(typeof(T)), c => (T)c);
+		}
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		{
+			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
+		}
+
+		void Collect(Type type, bool includeInactive, List<Component> found)
+		{
+			if (m_Active || includeInactive)
+				foreach (Component c in components)
+					if (type.IsInstanceOfType(c)) found.Add(c);
+			foreach (Transform child in transform.children)
+				child.gameObject.Collect(type, includeInactive, found);
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour mb) Scene.Call(mb, methodName, value);
+		}
+
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
+		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		{
+			if (!m_Active) return;
+			SendMessage(methodName, value);
+			foreach (Transform child in transform.children.ToArray())
+				child.gameObject.BroadcastMessage(methodName, value, options);
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				string[] parts = name.Trim('/').Split('/');
+				GameObject root = Find(parts[0]);
+				if (root == null) return null;
+				Transform t = root.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
+				return t != null && t.gameObject.active ? t.gameObject : null;
+			}
+			foreach (GameObject go in Scene.objects)
+				if (go.m_Active && !go.destroyed && go.name == name) return go;
+			return null;
+		}
+
+		public static GameObject FindWithTag(string tag)
+		{
+			foreach (GameObject go in Scene.objects)
+				if (go.m_Active && !go.destroyed && go.tag == tag) return go;
+			return null;
+		}
+	}
+
+	public class Component : Object
+	{
+		GameObject m_GameObject;
+
+		internal virtual void Attach(GameObject go)
+		{
+			m_GameObject = go;
+			go.components.Add(this);
+		}
+
+		internal virtual void Cloned(Component source) { }
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject.transform; } }
+		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
+		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public Renderer renderer { get { return m_GameObject.renderer; } }
+		public Collider collider { get { return m_GameObject.collider; } }
+		public Camera camera { get { return m_GameObject.camera; } }
+		public Animation animation { get { return m_GameObject.animation; } }
+		public AudioSource audio { get { return m_GameObject.audio; } }
+
+		public bool CompareTag(string t) { return m_GameObject.tag == t; }
+		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
+		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
+		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, value, options); }
+	}
+
+	public class Behaviour : Component
+	{
+		bool m_Enabled = true;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				if (m_Enabled == value) return;
+				m_Enabled = value;
+				Scene.EnabledChanged(this);
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		[NonSerialized]
+		internal bool awoken, started, enabledCalled;
+
+		public static void print(object message) { Debug.Log(message); }
+
+		public void Invoke(string methodName, float time) { Scene.AddInvoke(this, methodName, time, -1); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.AddInvoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Scene.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Scene.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return Scene.IsInvoking(this, methodName); }
+	}
+}
