@@ -7,20 +7,25 @@ public static partial class Levels
 {
 	// ---- prefabs (assets: made once, kept through loads)
 
-	static GameObject s_Boulder, s_PropVanish, s_CrashFX;
-	static GameObject[] s_Trucks, s_Endings;
+	static GameObject s_Seed, s_Boulder, s_PropVanish, s_CrashFX;
+	static GameObject[] s_Props, s_Trucks, s_Endings;
 
 	static void MakePrefabs()
 	{
-		if (s_Boulder != null) return;
-		s_Boulder = Player.MakePrefab(PropObject("Boulder", null, new Vector3(2, 2, 2)));
+		if (s_Seed != null) return;
+		s_Seed = Player.MakePrefab(Seed());
+		s_Props = new GameObject[] {
+			Player.MakePrefab(PropObject("Anvil", new Vector3(2, 2, 2))),
+			Player.MakePrefab(PropObject("TNT", new Vector3(2, 2, 2))),
+			Player.MakePrefab(PropObject("Crate", new Vector3(2, 2, 2))) };
+		s_Boulder = Player.MakePrefab(PropObject("Boulder", new Vector3(2, 2, 2)));
 		s_PropVanish = Player.MakePrefab(Effect("PropVanish", 0.3f));
 		s_CrashFX = Player.MakePrefab(Effect("CrashFX", 1.0f));
 		s_Trucks = new GameObject[5];
 		s_Endings = new GameObject[5];
 		for (int i = 0; i < 5; i++)
 		{
-			s_Trucks[i] = Player.MakePrefab(PropObject("Truck" + i, null, new Vector3(8, 4, 4)));
+			s_Trucks[i] = Player.MakePrefab(PropObject("Truck" + i, new Vector3(8, 4, 4)));
 			GameObject e = Obj("Ending" + i, null);
 			AlternativeEnding a = Add<AlternativeEnding>(e);
 			a.image = new Texture2D[] { Tex("ending_" + i, 688, 375) };
@@ -29,9 +34,9 @@ public static partial class Levels
 		}
 	}
 
-	static GameObject PropObject(string name, Transform parent, Vector3 size)
+	static GameObject PropObject(string name, Vector3 size)
 	{
-		GameObject go = Obj(name, parent, typeof(MeshRenderer));
+		GameObject go = Obj(name, null, typeof(MeshRenderer));
 		Box(go, size, true);
 		Add<Prop>(go);
 		return go;
@@ -51,12 +56,22 @@ public static partial class Levels
 		return go;
 	}
 
-	static void Seed(Transform parent)
+	static GameObject Seed()
 	{
-		GameObject go = Obj("Seed", parent);
+		GameObject go = Obj("Seed", null);
 		Box(go, new Vector3(2, 2, 1.5f), true);
 		Item item = Add<Item>(go);
 		item.son = Obj("SeedMesh", go.transform, typeof(MeshRenderer));
+		return go;
+	}
+
+	// An instance of a prefab placed in the level, below parent.
+	static void Place(GameObject prefab, Transform parent)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		go.name = prefab.name;
+		go.transform.parent = parent;
+		go.transform.localPosition = Vector3.zero;
 	}
 
 	static void Scenery(string name, Vector3 pos, int layer)
@@ -133,13 +148,13 @@ public static partial class Levels
 		psm.minDistanceToTrap = 1;
 		SpeedStats ss = Add<SpeedStats>(bird);
 		ss.minSpeed = 10;
-		ss.maxSpeed = 20;
+		ss.maxSpeed = 25;
 		ss.speedIncrease = 0.4f;
 		ss.speedDecrease = 0.4f;
 		ss.focusTurn = 6;
 		ss.focusSpeed = 0.5f;
 		ss.animMaxSpeed = 1.5f;
-		ss.turboMaxSpeed = 30;
+		ss.turboMaxSpeed = 35;
 		ss.turboSpeedMultiplier = 1;
 		ss.minTurn = 5;
 		Anim(bird, "suddenStop", 1.0f, "runMock", 0.8f, "mockery", 1.2f, "net", 1.0f);
@@ -154,7 +169,7 @@ public static partial class Levels
 		CoyoteStateMaster csm = Add<CoyoteStateMaster>(coyote);
 		CoyoteStats cs = Add<CoyoteStats>(coyote);
 		cs.chaseDistance = 8;
-		cs.chaseCooldown = new float[] { 30, 12, 10, 8, 6 };
+		cs.chaseCooldown = new float[] { 35, 8, 8, 6, 6 };
 		cs.prepareAttackCooldown = 3;
 		cs.prepareAttackSpeed = 1;
 		cs.minDistanceToTrap = 1;
@@ -162,7 +177,7 @@ public static partial class Levels
 		cs.approachTime = new float[] { 2, 1.5f, 1.2f, 1, 0.8f };
 		cs.alignSpeed = new float[] { 0.6f, 0.5f, 0.4f, 0.3f, 0.25f };
 		cs.startDistance = new float[] { 6, 5, 5, 4, 4 };
-		cs.crashTimes = new float[] { 1, 1, 2, 2, 3 };
+		cs.crashTimes = new float[] { 0, 1, 1, 2, 2 };
 		cs.inputFactor = new float[] { 2, 2, 2, 2, 2 };
 		CoyoteAnimTime cat = Add<CoyoteAnimTime>(coyote);
 		cat.prepare = new float[] { 0.5f, 0.6f, 0.7f, 0.8f, 1 };
@@ -198,7 +213,7 @@ public static partial class Levels
 		ItemManager im = Add<ItemManager>(items);
 		im.ItemRandomOffset = 1;
 		im.ItemBasePosScale = 0.5f;
-		Seed(items.transform);
+		Place(s_Seed, items.transform);
 		GameObject props = Obj("PropManager", null, new Vector3(0, -100, 0));
 		PropManager pm = Add<PropManager>(props);
 		pm.FirstAmmountOfSegmentsToStart = 100;
@@ -207,9 +222,8 @@ public static partial class Levels
 		pm.LeftGuideForSpawns = -1.5f;
 		pm.RightGuideForSpawns = 1.5f;
 		pm.truckDelay = 1;
-		PropObject("Anvil", props.transform, new Vector3(2, 2, 2));
-		PropObject("TNT", props.transform, new Vector3(2, 2, 2));
-		PropObject("Crate", props.transform, new Vector3(2, 2, 2));
+		foreach (GameObject prop in s_Props)
+			Place(prop, props.transform);
 		pm.PropsToUseToHitThePlayer = new GameObject[] { s_Boulder };
 		pm.propsToUseInEnding = s_Trucks;
 		Add<FXManager>(Obj("FXManager", null))._pool = new GameObject[] { s_PropVanish };

@@ -48,7 +48,7 @@ public static class Program
 			{
 				Command(line);
 			}
-			catch (FormatException)
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is OverflowException)
 			{
 				Console.Error.WriteLine("line " + lineNo + ": bad command: " + line);
 			}
@@ -73,7 +73,6 @@ public static class Program
 	static void Command(string line)
 	{
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		string rest = w.Length > 1 ? line.Substring(line.IndexOf(w[1], w[0].Length)) : "";
 		switch (w[0])
 		{
 		case "frames":
@@ -99,10 +98,10 @@ public static class Program
 			Frames(1);
 			break;
 		case "type":
-			Player.SetInputString(rest);
+			Player.SetInputString(Rest(line, 1));
 			break;
 		case "cookie":
-			CookieCutter.SetCookie(w[1], w.Length > 2 ? line.Substring(line.IndexOf(w[2], line.IndexOf(w[1]) + w[1].Length)) : "");
+			CookieCutter.SetCookie(w[1], Rest(line, 2));
 			break;
 		case "show":
 			Show();
@@ -110,6 +109,13 @@ public static class Program
 		default:
 			throw new FormatException();
 		}
+	}
+
+	// The line after its first n words.
+	static string Rest(string line, int n)
+	{
+		string[] parts = line.Split(new char[] { ' ', '\t' }, n + 1, StringSplitOptions.RemoveEmptyEntries);
+		return parts.Length > n ? parts[n].Trim() : "";
 	}
 
 	static float Number(string s)
@@ -139,16 +145,22 @@ public static class Program
 				+ " speed " + PlayerStateMaster.movement.z.ToString("F1")
 				+ " | coyote " + (coyote == null ? "-" : coyote.GetType().Name)
 				+ " crashed " + CoyoteStateMaster.instance.timesCrashed
-				+ " | seeds " + Item.seedAmount.ToString("F1") + " " + HUDManager.GetSeedOMeterStatus());
+				+ " | seeds " + Item.seedAmount.ToString("F1") + " " + HUDManager.GetSeedOMeterStatus()
+				+ " | camera " + Field(Follow.instance, "currentState"));
 		}
 		if (ScoreMaster.instance)
 			Console.WriteLine("  score " + (int)ScoreMaster.instance.score + " multiplier x" + Field(ScoreMaster.instance, "multiplier"));
 		Console.WriteLine("  pause " + Options.OnPause + " timeScale " + Time.timeScale + " volume " + SoundManager.MasterVolume);
+		int empty = 0;
 		foreach (Player.DrawnItem d in Player.Drawn)
 		{
 			if (d.rect.width > 0 && d.rect.height > 0)
 				Console.WriteLine("  " + d);
+			else
+				empty++;
 		}
+		if (empty > 0)
+			Console.WriteLine("  (and " + empty + " drawn with no size)");
 	}
 
 	static object Field(object o, string name)

@@ -89,7 +89,7 @@ public class OffroadObject : MonoBehaviour
 		
 		do 
 		{
-			m_CurrentIdx = Random.Range(0, maxIdx - 1);
+			m_CurrentIdx = Random.Range(0, maxIdx);
 			if (++tryout > 5)
 				break; // starts to get weird... 
 				

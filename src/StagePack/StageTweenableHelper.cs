@@ -26,7 +26,7 @@ namespace StagePack
 		
 		// initialize the tween and begin it
 		public void begin(){
-			t = new Tween(this, getEasingFunction((int)this.easing), beginValue, endValue, duration, useSeconds);
+			t = new Tween(this, getEasingFunction((int)this.easing), beginValue, endValue, duration, tweenUseSeconds);
 			start();
 		}
 		
