@@ -55,6 +55,7 @@ public class AnimLabelTextType : MonoBehaviour {
 			Interval.ClearInterval(playIntervalId);
 			
 			obj.text = currentText;
+			obj.SetText(currentText);
 		}
 	}
 	
@@ -63,6 +64,7 @@ public class AnimLabelTextType : MonoBehaviour {
 		if(currentCharNum<currentText.Length) {
 			
 			obj.text = obj.text + currentText[currentCharNum];
+			obj.SetText(obj.text);
 			
 			currentCharNum++;
 			

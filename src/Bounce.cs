@@ -1,6 +1,6 @@
 public class Bounce {
 
-    public static float easeIn(float t, float b, float c, float d)
+    public static float easeOut(float t, float b, float c, float d)
     {
         if ((t /= d) < (1 / 2.75f))
         {
@@ -19,9 +19,9 @@ public class Bounce {
             return c * (7.5625f * (t -= (2.625f / 2.75f)) * t + 0.984375f) + b;
         }
     }
-    public static float easeOut(float t, float b, float c, float d)
+    public static float easeIn(float t, float b, float c, float d)
     {
-        return c - easeIn(d - t, 0, c, d) + b;
+        return c - easeOut(d - t, 0, c, d) + b;
     }
     public static float easeInOut(float t, float b, float c, float d)
     {

@@ -22,8 +22,8 @@ public class Elastic {
     public static float easeInOut(float t, float b, float c, float d)
     {
         if (t == 0) return b; 
-        if ((t /= d) == 1) return b + c;
-        float p = d * (0.3f); 
+        if ((t /= d / 2) == 2) return b + c;
+        float p = d * (0.3f * 1.5f); 
         float a = c; 
         float s = p / 4;
 

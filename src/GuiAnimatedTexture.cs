@@ -45,8 +45,10 @@ public class GuiAnimatedTexture : GuiTexture {
 	
 	private void swapTexture(System.Object source,  EventArgs e) {
 		
-		if(textures==null || currentTextureNum>=textures.Length)
+		if(textures==null || currentTextureNum>=textures.Length || currentTextureNum<0)
 		{
+			texture = originalTexture;
+			Interval.ClearInterval(playIntervalId);
 			return;
 		}
 		
@@ -57,11 +59,6 @@ public class GuiAnimatedTexture : GuiTexture {
 			case playModes.PlayOnce:
 			{		
 				currentTextureNum++;
-				if(currentTextureNum==textures.Length)
-				{
-					texture = originalTexture;
-					Interval.ClearInterval(playIntervalId);
-				}
 			}
 			break;
 
@@ -87,11 +84,6 @@ public class GuiAnimatedTexture : GuiTexture {
 					}
 				} else {
 					currentTextureNum--;
-					if(currentTextureNum<0)
-					{
-						texture = originalTexture;
-						Interval.ClearInterval(playIntervalId);
-					}			
 				}
 			}
 			break;
