@@ -11,11 +11,11 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public Vector3 size = Vector3.one;
-		public Vector3 center = Vector3.zero;
 
+		// Boxes of size around the objects' positions.
 		internal bool Overlaps(Collider other)
 		{
-			Vector3 a = transform.position + center, b = other.transform.position + other.center;
+			Vector3 a = transform.position, b = other.transform.position;
 			for (int i = 0; i < 3; i++)
 				if (Mathf.Abs(a[i] - b[i]) * 2 > size[i] + other.size[i]) return false;
 			return true;
@@ -77,19 +77,9 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
 		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
-		public void Clear()
-		{
-			vertices = normals = new Vector3[0];
-			uv = new Vector2[0];
-			colors = new Color[0];
-			triangles = new int[0];
-		}
 	}
 
 	public class MeshFilter : Component
@@ -101,39 +91,24 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public Vector2 mainTextureOffset = Vector2.zero;
-		public Vector2 mainTextureScale = Vector2.one;
-		Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
 		public Material() { }
 		public Material(Material source)
 		{
 			name = source.name;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;
-			mainTextureScale = source.mainTextureScale;
-			m_Properties = new Dictionary<string, object>(source.m_Properties);
 		}
 
+		// The shader's main colour and texture.
 		public void SetColor(string propertyName, Color c)
 		{
 			if (propertyName == "_Color") color = c;
-			else m_Properties[propertyName] = c;
-		}
-		public Color GetColor(string propertyName)
-		{
-			return propertyName == "_Color" ? color : m_Properties.TryGetValue(propertyName, out object v) ? (Color)v : Color.clear;
 		}
 		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{
 			if (propertyName == "_MainTex") mainTextureOffset = offset;
-			else m_Properties[propertyName + "_ST"] = offset;
-		}
-		public Vector2 GetTextureOffset(string propertyName)
-		{
-			return propertyName == "_MainTex" ? mainTextureOffset : m_Properties.TryGetValue(propertyName + "_ST", out object v) ? (Vector2)v : Vector2.zero;
 		}
 	}
 
@@ -170,7 +145,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main
 		{
@@ -223,8 +197,6 @@ namespace UnityEngine
 				for (int i = 0; i < blockWidth; i++)
 					m_Pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
 		}
-		public Color GetPixel(int x, int y) { return m_Pixels[y * width + x]; }
-		public void SetPixel(int x, int y, Color color) { m_Pixels[y * width + x] = color; }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 	}
@@ -234,11 +206,6 @@ namespace UnityEngine
 		internal static Dictionary<string, Object> table = new Dictionary<string, Object>();
 
 		public static Object Load(string path) { return table.TryGetValue(path, out Object o) ? o : null; }
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			Object o = Load(path);
-			return systemTypeInstance.IsInstanceOfType(o) ? o : null;
-		}
 
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{

@@ -30,14 +30,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUIContent
-	{
-		public string text;
-		public Texture image;
-		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-	}
-
 	public class Event
 	{
 		public static Event current = new Event();
@@ -57,12 +49,8 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static Color contentColor = Color.white;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static GUISkin skin;
-		public static int depth;
-		public static bool enabled = true;
 
 		static List<Vector2> s_Groups = new List<Vector2>();
 		static List<Rect> s_Clips = new List<Rect>();
@@ -78,10 +66,8 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			color = backgroundColor = contentColor = Color.white;
+			color = Color.white;
 			matrix = Matrix4x4.identity;
-			depth = 0;
-			enabled = true;
 			s_Groups.Clear();
 			s_Clips.Clear();
 			s_ControlId = 0;
@@ -138,7 +124,6 @@ namespace UnityEngine
 
 		public static void SetNextControlName(string name) { s_NextControlName = name; }
 		public static void FocusControl(string name) { s_Focused = name; }
-		public static string GetNameOfFocusedControl() { return s_Focused ?? ""; }
 
 		// Draws between BeginGroup and EndGroup are offset by the group's corner and clipped to it.
 		public static void BeginGroup(Rect position)
@@ -157,37 +142,29 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Record("Label", position, text, null); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, null); }
-		public static void Label(Rect position, Texture image) { Record("Label", position, null, image); }
 		public static void Label(Rect position, Texture image, GUIStyle style) { Record("Label", position, null, image); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("Label", position, content.text, content.image); }
 
 		public static void Box(Rect position, string text) { Record("Box", position, text, null); }
 		public static void Box(Rect position, string text, GUIStyle style) { Record("Box", position, text, null); }
-		public static void Box(Rect position, Texture image) { Record("Box", position, null, image); }
 
 		public static void DrawTexture(Rect position, Texture image) { Record("DrawTexture", position, null, image); }
 
 		// True when the left button was released this frame inside the button.
-		public static bool Button(Rect position, string text) { return Button(position, text, null, null); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text, null, style); }
-		public static bool Button(Rect position, Texture image) { return Button(position, null, image, null); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, null, image, style); }
-		static bool Button(Rect position, string text, Texture image, GUIStyle style)
+		public static bool Button(Rect position, string text) { return Button(position, text, null); }
+		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			ControlName();
-			Record("Button", position, text, image);
-			return enabled && Input.GetMouseButtonUp(0) && MouseIn(position);
+			Record("Button", position, text, null);
+			return Input.GetMouseButtonUp(0) && MouseIn(position);
 		}
 
-		public static string TextField(Rect position, string text) { return TextField(position, text, -1, null); }
 		public static string TextField(Rect position, string text, GUIStyle style) { return TextField(position, text, -1, style); }
-		public static string TextField(Rect position, string text, int maxLength) { return TextField(position, text, maxLength, null); }
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
 		{
 			string name = ControlName();
 			if (Input.GetMouseButtonDown(0) && MouseIn(position)) s_Focused = name;
 			text = text ?? "";
-			if (enabled && s_Focused == name && Input.inputString.Length > 0)
+			if (s_Focused == name && Input.inputString.Length > 0)
 			{
 				text += Input.inputString;
 				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
@@ -196,15 +173,11 @@ namespace UnityEngine
 			return text;
 		}
 
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
-		{
-			return HorizontalSlider(position, value, leftValue, rightValue, null, null);
-		}
 		// Follows the mouse x while the left button is held inside the slider.
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
 		{
 			ControlName();
-			if (enabled && Input.GetMouseButton(0) && MouseIn(position) && position.width > 0)
+			if (Input.GetMouseButton(0) && MouseIn(position) && position.width > 0)
 			{
 				Vector2 o = Offset;
 				Vector3 m = matrix.inverse.MultiplyPoint3x4(new Vector3(Input.mouse.x, Input.mouse.y, 0));

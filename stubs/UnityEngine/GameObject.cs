@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
@@ -32,8 +30,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return (Renderer)GetComponent(typeof(Renderer)); } }
 		public Collider collider { get { return (Collider)GetComponent(typeof(Collider)); } }
 		public Camera camera { get { return (Camera)GetComponent(typeof(Camera)); } }
-		public Animation animation { get { return (Animation)GetComponent(typeof(Animation)); } }
-		public AudioSource audio { get { return (AudioSource)GetComponent(typeof(AudioSource)); } }
 
 		public bool active
 		{
@@ -45,8 +41,6 @@ namespace UnityEngine
 				Scene.ActiveChanged(this);
 			}
 		}
-		public bool activeSelf { get { return m_Active; } }
-		public void SetActive(bool value) { active = value; }
 
 		public void SetActiveRecursively(bool state)
 		{
@@ -55,8 +49,6 @@ namespace UnityEngine
 				child.gameObject.SetActiveRecursively(state);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -64,7 +56,6 @@ namespace UnityEngine
 			Scene.Added(c);
 			return c;
 		}
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type)
 		{
@@ -72,7 +63,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
 		public Component GetComponent(string type)
 		{
@@ -93,68 +83,46 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		// Active objects only, self included.
+		public Component[] GetComponentsInChildren(Type type)
 		{
 			List<Component> found = new List<Component>();
-			Collect(type, includeInactive, found);
+			Collect(type, found);
 			return found.ToArray();
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return Array.ConvertAll(GetComponentsInChildren(typeof(T)), c => (T)c);
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
-		}
 
-		void Collect(Type type, bool includeInactive, List<Component> found)
+		void Collect(Type type, List<Component> found)
 		{
-			if (m_Active || includeInactive)
+			if (m_Active)
 				foreach (Component c in components)
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			foreach (Transform child in transform.children)
-				child.gameObject.Collect(type, includeInactive, found);
+				child.gameObject.Collect(type, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		// Any visibility, on every component; no receiver is not an error.
+		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb) Scene.Call(mb, methodName, value);
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, object value)
 		{
 			if (!m_Active) return;
 			SendMessage(methodName, value);
 			foreach (Transform child in transform.children.ToArray())
-				child.gameObject.BroadcastMessage(methodName, value, options);
+				child.gameObject.BroadcastMessage(methodName, value);
 		}
 
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.Trim('/').Split('/');
-				GameObject root = Find(parts[0]);
-				if (root == null) return null;
-				Transform t = root.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-				return t != null && t.gameObject.active ? t.gameObject : null;
-			}
 			foreach (GameObject go in Scene.objects)
 				if (go.m_Active && !go.destroyed && go.name == name) return go;
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Scene.objects)
-				if (go.m_Active && !go.destroyed && go.tag == tag) return go;
 			return null;
 		}
 	}
@@ -178,25 +146,16 @@ namespace UnityEngine
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Collider collider { get { return m_GameObject.collider; } }
 		public Camera camera { get { return m_GameObject.camera; } }
-		public Animation animation { get { return m_GameObject.animation; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
 
-		public bool CompareTag(string t) { return m_GameObject.tag == t; }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
 		public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -222,10 +181,7 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public void Invoke(string methodName, float time) { Scene.AddInvoke(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Scene.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Scene.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Scene.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Scene.IsInvoking(this, methodName); }
+		public void Invoke(string methodName, float time) { Scene.AddInvoke(this, methodName, time); }
+		public void CancelInvoke() { Scene.CancelInvoke(this); }
 	}
 }

@@ -11,8 +11,6 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum QueueMode { CompleteOthers, PlayNow }
-	public enum PlayMode { StopSameLayer, StopAll }
 
 	public class AnimationState
 	{
@@ -22,8 +20,6 @@ namespace UnityEngine
 		public float length = 1;
 		public WrapMode wrapMode = WrapMode.Default;
 		public bool enabled;
-		public float weight = 1;
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -33,7 +29,6 @@ namespace UnityEngine
 		[NonSerialized]
 		List<string> m_Queue = new List<string>();
 		public WrapMode wrapMode = WrapMode.Default;
-		public bool playAutomatically = true;
 
 		internal override void Cloned(Component source)
 		{
@@ -68,9 +63,7 @@ namespace UnityEngine
 		public bool IsPlaying(string name) { return m_States.Exists(s => s.name == name && s.enabled); }
 
 		public bool Play() { return m_States.Count > 0 && Play(m_States[0].name); }
-		public bool Play(PlayMode mode) { return Play(); }
-		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-		public bool Play(string name, PlayMode mode)
+		public bool Play(string name)
 		{
 			foreach (AnimationState s in m_States) s.enabled = false;
 			m_Queue.Clear();
@@ -79,12 +72,11 @@ namespace UnityEngine
 			state.time = 0;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 
-		public void PlayQueued(string name) { PlayQueued(name, QueueMode.CompleteOthers); }
-		public void PlayQueued(string name, QueueMode mode)
+		// After the current Once clip.
+		public void PlayQueued(string name)
 		{
-			if (mode == QueueMode.PlayNow || !isPlaying) Play(name);
+			if (!isPlaying) Play(name);
 			else m_Queue.Add(name);
 		}
 
@@ -92,12 +84,6 @@ namespace UnityEngine
 		{
 			foreach (AnimationState s in m_States) { s.enabled = false; s.time = 0; }
 			m_Queue.Clear();
-		}
-		public void Stop(string name)
-		{
-			AnimationState s = this[name];
-			s.enabled = false;
-			s.time = 0;
 		}
 
 		WrapMode Mode(AnimationState s) { return s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode; }
@@ -138,14 +124,12 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public bool mute;
 		[NonSerialized]
 		bool m_Playing, m_Paused;
 		[NonSerialized]
 		float m_Time;
 
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
-		public float time { get { return m_Time; } set { m_Time = value; } }
 
 		public void Play()
 		{
@@ -172,15 +156,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 		readonly Task<byte[]> m_Task;
-		public string url { get; private set; }
-
 		public WWW(string url)
 		{
-			this.url = url;
 			if (url.StartsWith("http://") || url.StartsWith("https://"))
 				m_Task = Get(url);
 			else
@@ -212,6 +193,5 @@ namespace UnityEngine
 		}
 		public byte[] bytes { get { return isDone && !m_Task.IsFaulted ? m_Task.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public void Dispose() { }
 	}
 }

@@ -28,8 +28,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
 		public static void Destroy(Object obj) { Scene.DestroyLater(obj); }
-		public static void Destroy(Object obj, float t) { Scene.DestroyLater(obj); }
-		public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -51,11 +49,6 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c)) found.Add(c);
 			}
 			return found.ToArray();
-		}
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 	}
 

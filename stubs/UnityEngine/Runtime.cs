@@ -5,17 +5,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Space, M, Return, Escape, P }
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor }
+	public enum KeyCode { None, Space, M }
+	public enum RuntimePlatform { OSXEditor, WindowsWebPlayer, WindowsEditor }
 
 	public static class Time
 	{
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return 0.02f; } }
 		public static float time { get; private set; }
-		public static float fixedTime { get { return time; } }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
@@ -72,14 +70,10 @@ namespace UnityEngine
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key.ToString()); }
 		public static bool GetKeyUp(KeyCode key) { return pressed.Contains(key.ToString()); }
-		public static bool GetKey(KeyCode key) { return pressed.Contains(key.ToString()); }
 		public static bool GetButtonDown(string buttonName) { return pressed.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return pressed.Contains(buttonName); }
-		public static bool GetButton(string buttonName) { return pressed.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown && !mouseWasDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !mouseDown && mouseWasDown; }
-		public static Vector3 mousePosition { get { return new Vector3(mouse.x, Screen.height - mouse.y, 0); } }
 	}
 
 	public static class Screen
@@ -110,9 +104,6 @@ namespace UnityEngine
 			Player.Logs.Add(line);
 			Console.WriteLine(line);
 		}
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 		public static void LogException(Exception e)
 		{
 			Player.Errors.Add(e);
