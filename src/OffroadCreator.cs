@@ -36,7 +36,6 @@ public class OffroadCreator : MonoBehaviour
 		
 		vertices = new Vector3[length * 4];
 		uv = new Vector2[length * 4];
-		triangles = new int[length * 6];
 		for(int i = 0; i < length; ++i)
 		{
 			vertices[i * 4 +0] = new Vector3(width + 2, 0, (i - 1) * depth * 2);
@@ -44,20 +43,9 @@ public class OffroadCreator : MonoBehaviour
 			vertices[i * 4 +2] = new Vector3(width + 2, 0, i * depth * 2);
 			vertices[i * 4 +3] = new Vector3(-(width + 2), 0, i * depth * 2);
 			SetFloorTile(Random.RandomRange(0, 16), i);
-			
-			triangles[i * 6 +0] = i * 4 +1;
-			triangles[i * 6 +1] = i * 4 +3;
-			triangles[i * 6 +2] = i * 4 +2;
-			triangles[i * 6 +3] = i * 4 +1;
-			triangles[i * 6 +4] = i * 4 +2;
-			triangles[i * 6 +5] = i * 4 +0;
 		}
 		
-		roadMesh = new Mesh();
-		roadMesh.vertices = vertices;
-		roadMesh.uv = uv;
-		roadMesh.triangles = triangles;
-		roadMesh.RecalculateBounds();
+		roadMesh = RoadCreator.MakeStrip(vertices, uv, length);
 		roadFilter = (MeshFilter) GetComponent(typeof(MeshFilter));
 		roadFilter.mesh = roadMesh;
 	}

@@ -24,7 +24,6 @@ public class RoadCreator : MonoBehaviour
 	public float curve = 2.0f;
 	private Vector3[] vertices;
 	private Vector2[] uv;
-	private int[] triangles;
 	public static MeshCollider meshCollider;
 	
 	private float angle = 0.0f;
@@ -37,11 +36,31 @@ public class RoadCreator : MonoBehaviour
 		                       + vertices[length * 4 - 2])/2;
 	}
 	
+	// A mesh of length segments of 4 vertices, two triangles each (the road and the offroad strips).
+	public static Mesh MakeStrip(Vector3[] vertices, Vector2[] uv, int length)
+	{
+		int[] triangles = new int[length * 6];
+		for(int i = 0; i < length; ++i)
+		{
+			triangles[i * 6 +0] = i * 4 +1;
+			triangles[i * 6 +1] = i * 4 +3;
+			triangles[i * 6 +2] = i * 4 +2;
+			triangles[i * 6 +3] = i * 4 +1;
+			triangles[i * 6 +4] = i * 4 +2;
+			triangles[i * 6 +5] = i * 4 +0;
+		}
+		Mesh mesh = new Mesh();
+		mesh.vertices = vertices;
+		mesh.uv = uv;
+		mesh.triangles = triangles;
+		mesh.RecalculateBounds();
+		return mesh;
+	}
+	
 	void Awake()
 	{
 		vertices = new Vector3[length * 4];
 		uv = new Vector2[length * 4];
-		triangles = new int[length * 6];
 		for(int i = 0; i < length; ++i)
 		{
 			vertices[i * 4 +0] = new Vector3(width, 0, (i - 1) * depth * 2);
@@ -53,20 +72,9 @@ public class RoadCreator : MonoBehaviour
 			uv[i * 4 +1] = new Vector2(0, 0);
 			uv[i * 4 +2] = new Vector2(1, 1);
 			uv[i * 4 +3] = new Vector2(0, 1);
-			
-			triangles[i * 6 +0] = i * 4 +1;
-			triangles[i * 6 +1] = i * 4 +3;
-			triangles[i * 6 +2] = i * 4 +2;
-			triangles[i * 6 +3] = i * 4 +1;
-			triangles[i * 6 +4] = i * 4 +2;
-			triangles[i * 6 +5] = i * 4 +0;
 		}
 		
-		roadMesh = new Mesh();
-		roadMesh.vertices = vertices;
-		roadMesh.uv = uv;
-		roadMesh.triangles = triangles;
-		roadMesh.RecalculateBounds();
+		roadMesh = MakeStrip(vertices, uv, length);
 		
 		roadFilter = (MeshFilter) GetComponent(typeof(MeshFilter));
 		roadFilter.mesh = roadMesh;
