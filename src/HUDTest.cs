@@ -53,12 +53,12 @@ public class HUDTest : MonoBehaviour {
 		r = new Rect(100, 300, 50, 50);
 		if(GUI.Button(r, "FOCUS"))
 		{
-			HUDManager.ShowSign(SeedOMeterStatus.Yellow);
+			HUDManager.ShowSign(SeedOMeterStatus.Red);
 		}
 		r = new Rect(200, 300, 50, 50);
 		if(GUI.Button(r, "TURBO"))
 		{
-			HUDManager.ShowSign(SeedOMeterStatus.Red);
+			HUDManager.ShowSign(SeedOMeterStatus.Yellow);
 		}
 				
 		multiplierval = Mathf.Max (multiplierval, 1);

@@ -77,13 +77,13 @@ public class PanelTests : EngineTest
 
 		Click(125, 325);
 		Player.RunFrame();
-		Assert.Equal(GuiAnimation.Automatic.In, turbo.GetCurrentState());
-		Assert.Equal(GuiAnimation.Automatic.None, focus.GetCurrentState());
+		Assert.Equal(GuiAnimation.Automatic.In, focus.GetCurrentState());
+		Assert.Equal(GuiAnimation.Automatic.None, turbo.GetCurrentState());
 		Player.RunFrames(20);
-		Assert.Equal(GuiAnimation.Automatic.Out, turbo.GetCurrentState());
+		Assert.Equal(GuiAnimation.Automatic.Out, focus.GetCurrentState());
 		Click(225, 325);
 		Player.RunFrame();
-		Assert.Equal(GuiAnimation.Automatic.In, focus.GetCurrentState());
+		Assert.Equal(GuiAnimation.Automatic.In, turbo.GetCurrentState());
 		NoErrors();
 	}
 
