@@ -91,6 +91,14 @@ private int turboId;
     {
         base.Sleep();
         onTurbo = false;
+        if (turboId != -1)
+        {
+            SoundManager.StopSound(turboId);
+        }
+        if (loopId != -1)
+        {
+            SoundManager.StopSound(loopId);
+        }
         turboId = -1;
         loopId = -1;
 

@@ -48,6 +48,7 @@ public class AlternativeEnding : MonoBehaviour
 
     public void OnGUI()
     {
+        rect = new Rect(0, 0, Screen.width, Screen.height);
         GUI.DrawTexture(rect, image[currentImage]);
     }
 }

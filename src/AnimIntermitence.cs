@@ -83,6 +83,8 @@ public class AnimIntermitence : MonoBehaviour {
 			float cadence = 1.0f/fadeFPS;
 
 			Interval.ClearInterval(playIntervalId);
+			Interval.ClearInterval(inIntervalId);
+			CancelInvoke("cancelIntermitenceIn");
 			outIntervalId = Interval.SetInterval(cadence, new TimerElapsed(changeVisibility),true);
 			Invoke("cancelIntermitenceOut", fadeDuration );
 		}

@@ -42,7 +42,7 @@ public class BackEndPostScore : BackEndCommand {
 
 		Debug.Log(string.Format("content: {0}", content ));
 
-		return true;
+		return content.Contains("result=success");
 	}
 
 }

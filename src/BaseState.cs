@@ -97,6 +97,7 @@ public class BaseState
             SoundManager.PlaySound(character.transform.position, SndId.SND_FOCUS_MODE);
             CoyoteStateMaster.instance.OnTurbo();
 
+            currentAnimSpeed = characterAnimation["run2"].speed;
             characterAnimation["run2"].speed = ss.focusSpeed;
 
             particleSystem.SetActiveRecursively(false);
@@ -110,6 +111,7 @@ public class BaseState
         {
             focusActive = false;
             PlayerStateMaster.movement.z = currentSpeed;
+            characterAnimation["run2"].speed = currentAnimSpeed;
             
             CoyoteStateMaster.instance.OnBurnout();
             

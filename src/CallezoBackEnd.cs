@@ -83,6 +83,7 @@ public class CallezoBackEnd : MonoBehaviour {
 
 	// Llamada desde el usuario para enviar el score
 	public static void PostScore(int score, BackEndCallbackStr cbFn) {
+		cancel = false;
 		scoreToPost = score;
 
 		_onPostScoreHLDone = cbFn;
@@ -92,6 +93,8 @@ public class CallezoBackEnd : MonoBehaviour {
 
 	// ------
 	private static void onPostScoreLoguedInDone (CommResult cr, string msg) {
+		if (cancel)
+			return;
 		if (cr == CommResult.DONE_OK) {
 			GetKey(new BackEndCallbackStr(onPostScoreToOnGetKey));
 		} else {

@@ -10,10 +10,10 @@ public class DebugEx
 	public static void DrawRect (Vector3 center, Vector3 normal, float width, float height, Color c)
 	{
 		// create corner points
-		Vector3 p1 = Vector3Util.RotateX (normal, 90);
-		Vector3 p2 = Vector3Util.RotateZ (normal, 90);
-		Vector3 p3 = Vector3Util.RotateX (normal, -90);
-		Vector3 p4 = Vector3Util.RotateZ (normal, -90);
+		Vector3 p1 = center + (Vector3Util.RotateX (normal, 90) * height + Vector3Util.RotateZ (normal, 90) * width) / 2;
+		Vector3 p2 = center + (Vector3Util.RotateZ (normal, 90) * width + Vector3Util.RotateX (normal, -90) * height) / 2;
+		Vector3 p3 = center + (Vector3Util.RotateX (normal, -90) * height + Vector3Util.RotateZ (normal, -90) * width) / 2;
+		Vector3 p4 = center + (Vector3Util.RotateZ (normal, -90) * width + Vector3Util.RotateX (normal, 90) * height) / 2;
 
 		// draw
 		Debug .DrawLine (p1, p2, c);

@@ -38,7 +38,9 @@ public class GuiAnimatedTexture : GuiTexture {
 	
 	public void Play()
 	{
+		Interval.ClearInterval(playIntervalId);
 		currentTextureNum = 0;
+		playingForward = true;
 		float cadence = 1.0f / FPS;
 		playIntervalId = Interval.SetInterval(cadence, new TimerElapsed(swapTexture),true);
 	}
@@ -127,5 +129,9 @@ public class GuiAnimatedTexture : GuiTexture {
 			t=(int)Mathf.Floor(UnityEngine.Random.Range(min, max)); 
 		}
 		return (int)t;
+	}
+	
+	private void OnDestroy() {
+		Interval.ClearInterval(playIntervalId);
 	}
 }

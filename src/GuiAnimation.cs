@@ -123,7 +123,7 @@ public class GuiAnimation : Tweenable
 		}
 		
 		// Check if we are playing between states
-		if(Auto == Automatic.In || Auto == Automatic.Both)
+		if(Auto == Automatic.In)
 		{
 			m_Auto = Automatic.In;
 		}

@@ -161,9 +161,11 @@ public class GuiObject : MonoBehaviour
 		}
 		
 		if (parentTransform != transform.parent) {
-			parent.UnregisterObject(this);
+			if (parent) {
+				parent.UnregisterObject(this);
+			}
 			parentTransform = transform.parent;
-			parent = (GuiObjectContainer)transform.parent.GetComponent(typeof(GuiObjectContainer));
+			parent = parentTransform ? (GuiObjectContainer)parentTransform.GetComponent(typeof(GuiObjectContainer)) : null;
 			
 			if (parent) {
 				parent.RegisterObject(this);

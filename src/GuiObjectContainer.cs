@@ -32,7 +32,9 @@ public class GuiObjectContainer : GuiObject
 			}
 		}
 		
-		s_FadeState = FadeType.NONE;
+		if (m_CanDoFade) {
+			s_FadeState = FadeType.NONE;
+		}
 	}
 	
 	public override void GuiDraw ()

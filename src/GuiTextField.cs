@@ -60,20 +60,28 @@ public class GuiTextField : GuiObjectInteractive
 			if (Editable == false) {
 				if (PasswordField == false) {
 					GUI.TextField(finalRect, text, style);
-				} 
+				} else {
+					GUI.PasswordField(finalRect, text, '*', style);
+				}
 			} else {
 				if (PasswordField == false) {
 					text = GUI.TextField(finalRect, text, style);
+				} else {
+					text = GUI.PasswordField(finalRect, text, '*', style);
 				}
 			}
 		} else {
 			if (Editable == false) {
 				if (PasswordField == false) {
 					GUI.TextField(finalRect, text, MaxLength, style);
-				} 
+				} else {
+					GUI.PasswordField(finalRect, text, '*', MaxLength, style);
+				}
 			} else {
 				if (PasswordField == false) {
 					text = GUI.TextField(finalRect, text, MaxLength, style);
+				} else {
+					text = GUI.PasswordField(finalRect, text, '*', MaxLength, style);
 				}
 			}
 		}

@@ -66,17 +66,20 @@ public class LevelNumberSetter : MonoBehaviour {
 		this.secondDigit ++;
 		if(currentState != LevelNumberState.Update)
 		{
-			if(secondDigit <= 9)
+			if(firstDigit == 0 && secondDigit <= 9)
 			{
 				this.onlyNumber.SetTexture(numbers[secondDigit]);
 				this.onlyAnim.In ();
-				this.secondDigit = 0;
-				this.firstDigit ++;
-				if(this.firstDigit > 9)
-					this.firstDigit = 9;
 			}
 			else
 			{
+				if(secondDigit > 9)
+				{
+					this.secondDigit = 0;
+					this.firstDigit ++;
+					if(this.firstDigit > 9)
+						this.firstDigit = 9;
+				}
 				this.leftNumber.SetTexture( numbers[firstDigit]);
 				this.riteNumber.SetTexture( numbers[secondDigit]);
 				this.leftAnim.In ();

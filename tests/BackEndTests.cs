@@ -165,6 +165,13 @@ public class BackEndTests : EngineTest, IClassFixture<BackEndServer>
 		Assert.Equal(CommResult.DONE_OK, m_Result);
 		Assert.Contains("alice=4321\n", m_Server.Dump());
 
+		// a key the server did not hand out: the save is refused, and so reported
+		Clear();
+		CallezoBackEnd.PostScore("0", "alice", 4322, Done);
+		Assert.True(Answered());
+		Assert.Equal(CommResult.DONE_ERROR, m_Result);
+		Assert.DoesNotContain("4322", m_Server.Dump());
+
 		// without the page's username cookie: not logged, nothing sent
 		CookieCutter.SetCookie("username", "");
 		Assert.False(CallezoBackEnd.IsLoguedIn());

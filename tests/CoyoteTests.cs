@@ -72,6 +72,8 @@ public class CoyoteTests : EngineTest
 		for (int i = 0; i < 400 && GameObject.Find("ending") == null; i++)
 			Player.RunFrame();
 		Assert.True(GameObject.Find("ending"));
+		Player.RunFrame();
+		Assert.Contains(Player.Drawn, d => d.kind == "DrawTexture" && d.texture.StartsWith("ending_") && d.rect == new Rect(0, 0, Screen.width, Screen.height));
 		for (int i = 0; i < 200 && Application.loadedLevel != 2; i++)
 			Player.RunFrame();
 		Assert.Equal(2, Application.loadedLevel);

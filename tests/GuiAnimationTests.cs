@@ -142,7 +142,7 @@ public class GuiAnimationTests : EngineTest
 			if (seen.Count == 0 || seen.Last() != state) seen.Add(state);
 			Assert.InRange(move.m_GuiObject.x, 0, 100);
 		}
-		Assert.Equal("In,Out,In,Out,In,Out", string.Join(",", seen));
+		Assert.Equal("In,Out", string.Join(",", seen));
 		Assert.Equal(new Rect(50, 25, 0, 0), R(zoom.m_GuiObject));
 		GuiUtils.In(zoom.gameObject);
 		GuiUtils.In(fade.gameObject);
@@ -227,6 +227,18 @@ public class GuiAnimationTests : EngineTest
 		Assert.Equal(0f, c.color.r);
 		Assert.Matches("^C?K.*k.*K.*k.*K", seen);
 		Assert.Single(seen.Where(x => x == 'C'));
+		// set at once to either end
+		yoyo.yoyoLoop = false;
+		Player.RunFrames(15);
+		foreach (GuiBox x in new[] { c, k })
+		{
+			x.gameObject.BroadcastMessage("setColorTo", x.name);
+			Player.RunFrame();
+			Assert.Equal(Color.red, x.color);
+			x.gameObject.BroadcastMessage("setColorFrom", x.name);
+			Player.RunFrame();
+			Assert.Equal(Color.clear, x.color);
+		}
 		NoErrors();
 	}
 
@@ -261,8 +273,8 @@ public class GuiAnimationTests : EngineTest
 	[Fact]
 	public void IntermitenceBlinksAndLabelTypesItsText()
 	{
-		GuiBox blink = null, fader = null;
-		AnimIntermitence fade = null;
+		GuiBox blink = null, fader = null, quick = null;
+		AnimIntermitence fade = null, cut = null;
 		AnimLabelTextType type = null;
 		Player.Build(() =>
 		{
@@ -275,6 +287,10 @@ public class GuiAnimationTests : EngineTest
 			fade = Add<AnimIntermitence>(fader);
 			fade.fadeFPS = 50;
 			fade.fadeDuration = 0.1f;
+			quick = Gui<GuiBox>("Q", root, 0, 0, 10, 10, 0);
+			cut = Add<AnimIntermitence>(quick);
+			cut.fadeDuration = 0.1f;
+			cut.playFPS = 10;
 			GuiLabel l = Gui<GuiLabel>("T", root, 0, 0, 10, 10, 0);
 			l.text = "abc";
 			type = Add<AnimLabelTextType>(l);
@@ -282,19 +298,24 @@ public class GuiAnimationTests : EngineTest
 		});
 		Player.RunFrame();
 		fade.StartIn();
+		cut.StartIn();
 		type.StartIn();
-		string b = "", f = "";
+		string b = "", f = "", q = "";
 		List<string> t = new List<string>();
 		for (int n = 0; n < 40; n++)
 		{
 			Player.RunFrame();
 			b += blink.visible ? 1 : 0;
 			f += fader.visible ? 1 : 0;
+			q += quick.visible ? 1 : 0;
 			t.Add(Player.Drawn.Single(d => d.kind == "Label").text);
 			if (n == 20) fade.StartOut();
+			if (n == 2) cut.StartOut();
 		}
 		Assert.Matches("^0+(1{5}0{5}){3}", b);
 		Assert.Matches("^(01)+1{10,}(01)+0{10,}$", f);
+		// faded out while still fading in: stays hidden
+		Assert.Matches("0{30}$", q);
 		Assert.Equal("a,ab,abc", string.Join(",", t.Distinct()));
 		NoErrors();
 	}
@@ -304,6 +325,7 @@ public class GuiAnimationTests : EngineTest
 	{
 		GuiTexture pendulum = null;
 		GuiAnimation sign = null;
+		GuiTexture[] digits = new GuiTexture[3];
 		Player.Build(() =>
 		{
 			GuiRoot root = Root();
@@ -311,7 +333,6 @@ public class GuiAnimationTests : EngineTest
 			Add<PendulumBehaviour>(pendulum);
 			LevelNumberSetter setter = Add<LevelNumberSetter>(root);
 			setter.numbers = Enumerable.Range(0, 10).Select(i => Tex("n" + i, 20 + i, 30)).ToArray();
-			GuiTexture[] digits = new GuiTexture[3];
 			for (int i = 0; i < 3; i++)
 			{
 				digits[i] = Gui<GuiTexture>("Digit" + i, root, 0, 0, 0, 0, 0);
@@ -334,6 +355,16 @@ public class GuiAnimationTests : EngineTest
 		sign.In();
 		Player.RunFrames(15);
 		Assert.Equal(new Rect(0, 0, 21, 30), At("n1"));
+		// each level sign counts one up: one digit up to 9, then two
+		for (int level = 2; level <= 11; level++)
+		{
+			sign.In();
+			Player.RunFrames(15);
+			if (level == 2)
+				Assert.Equal("n2", digits[1].texture.name);
+		}
+		Assert.Equal("n1", digits[0].texture.name);
+		Assert.Equal("n1", digits[2].texture.name);
 		NoErrors();
 	}
 }

@@ -63,6 +63,10 @@ public class GuiToolkitTests : EngineTest
 		Assert.Equal("Box box,DrawTexture back,Button Play,Label Hi", string.Join(",", Player.Drawn.Select(d => d.kind + " " + (d.texture ?? d.text))));
 		Assert.Equal(new Rect(110, 150, 100, 40), At("Play"));
 		Assert.Equal("MouseOver,MouseDown,MouseUp", string.Join(",", events));
+		// the panel taken out to the scene root: no longer drawn
+		GameObject.Find("Panel").transform.parent = null;
+		Player.RunFrames(2);
+		Assert.Equal("Box box,DrawTexture back", string.Join(",", Player.Drawn.Select(d => d.kind + " " + (d.texture ?? d.text))));
 		NoErrors();
 	}
 
@@ -185,7 +189,7 @@ public class GuiToolkitTests : EngineTest
 	[Fact]
 	public void TextFieldsTakeTypingWhileFocused()
 	{
-		GuiTextField a = null, b = null;
+		GuiTextField a = null, b = null, c = null;
 		Player.Build(() =>
 		{
 			GuiRoot root = Root();
@@ -194,6 +198,8 @@ public class GuiToolkitTests : EngineTest
 			a.Editable = b.Editable = true;
 			a.OnlyUppercase = true;
 			b.MaxLength = 3;
+			c = Gui<GuiTextField>("C", root, 0, 60, 100, 20, 0);
+			c.Editable = c.PasswordField = true;
 		});
 		a.focus();
 		Player.RunFrame();
@@ -209,6 +215,13 @@ public class GuiToolkitTests : EngineTest
 		Assert.Equal("cde", b.text);
 		b.enabled = false;
 		Assert.Null(GuiParameters.focusedControl);
+		// a password field takes typing and shows one * a character
+		c.focus();
+		Player.RunFrame();
+		Player.SetInputString("pw");
+		Player.RunFrame();
+		Assert.Equal("pw", c.text);
+		Assert.Contains(Player.Drawn, d => d.kind == "PasswordField" && d.text == "**");
 		NoErrors();
 	}
 
@@ -230,21 +243,30 @@ public class GuiToolkitTests : EngineTest
 				all.Add(g);
 			}
 		});
-		List<string>[] seen = all.Select(g => new List<string>()).ToArray();
-		for (int f = 0; f < 60; f++)
+		List<string>[] seen = null;
+		void Watch(int frames)
 		{
-			Player.RunFrame();
-			for (int m = 0; m < 5; m++)
+			seen = all.Select(g => new List<string>()).ToArray();
+			for (int f = 0; f < frames; f++)
 			{
-				string tex = Player.Drawn.Single(d => d.rect.x == m * 10).texture;
-				if (seen[m].Count == 0 || seen[m].Last() != tex) seen[m].Add(tex);
+				Player.RunFrame();
+				for (int m = 0; m < 5; m++)
+				{
+					string tex = Player.Drawn.Single(d => d.rect.x == m * 10).texture;
+					if (seen[m].Count == 0 || seen[m].Last() != tex) seen[m].Add(tex);
+				}
 			}
 		}
+		Watch(60);
 		Assert.Equal("o,f0,f1,f2,o", string.Join(",", seen[0]));
 		Assert.Equal("o,f0,f1,f2,f0,f1,f2,f0,f1,f2,f0,f1", string.Join(",", seen[1]));
 		Assert.Equal("o,f0,f1,f2,f1,f0,o", string.Join(",", seen[2]));
 		Assert.StartsWith("o,f0,f1,f2,f1,f0,f1,f2", string.Join(",", seen[3]));
 		Assert.Equal(11, seen[4].Count - 1);
+		// a bounce played again runs its frames again
+		all[2].Play();
+		Watch(40);
+		Assert.Equal("o,f0,f1,f2,f1,f0,o", string.Join(",", seen[2]));
 		NoErrors();
 	}
 

@@ -24,7 +24,21 @@ public class HelperTests : EngineTest
 	[Fact]
 	public void DebugExDrawsRectsQuietly()
 	{
-		DebugEx.DrawRect(Vector3.zero, Vector3.up, 2, 2, Color.red);
+		// a 4 by 2 rectangle about (5,1,5), across the up normal
+		DebugEx.DrawRect(new Vector3(5, 1, 5), Vector3.up, 4, 2, Color.red);
+		Assert.Equal(4, Player.Lines.Count);
+		float around = 0;
+		foreach (Vector3[] l in Player.Lines)
+		{
+			foreach (Vector3 p in l)
+			{
+				Assert.Equal(1f, p.y, 4);
+				Assert.Equal(2f, Mathf.Abs(p.x - 5), 4);
+				Assert.Equal(1f, Mathf.Abs(p.z - 5), 4);
+			}
+			around += Vector3.Distance(l[0], l[1]);
+		}
+		Assert.Equal(12f, around, 4);
 		DebugEx.DrawRectXZ(Vector3.one, 2, 3, Color.green);
 		DebugEx.DrawRectCrossXZ(Vector3.one, 2, 3, Color.blue);
 		Assert.Empty(Player.Logs);

@@ -67,7 +67,10 @@ public class StageTests : EngineTest
 		Assert.True(anim.isPlaying);
 		Assert.Equal(2f, anim["run"].speed);
 		Assert.False(marker.active);
-		Assert.Equal(3u, sw.currentStage);
+		Assert.Equal(0u, sw.currentStage);
+		// played again once ended: from the first stage
+		sw.Play();
+		Assert.True(marker.active);
 		NoErrors();
 	}
 

@@ -1,7 +1,7 @@
 /*
  * Plays stages one after another. Play begins the stage at currentStage, and each Update either
  * operates it or, once it reports finished, ends it and begins the next. After the last stage it
- * wraps to 0 when loop is set; otherwise it stops.
+ * wraps to 0 when loop is set; otherwise it goes back to 0 and stops.
  */
 using UnityEngine;
 
@@ -43,6 +43,7 @@ namespace StagePack{
 							currentStage=0;
 							stages[currentStage].begin();
 						}else{
+							currentStage=0;
 							End();
 						}
 					}else{

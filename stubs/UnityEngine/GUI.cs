@@ -161,6 +161,23 @@ namespace UnityEngine
 		public static string TextField(Rect position, string text, GUIStyle style) { return TextField(position, text, -1, style); }
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
 		{
+			text = Typed(position, text, maxLength);
+			Record("TextField", position, text, null);
+			return text;
+		}
+
+		// Drawn as maskChar once per character.
+		public static string PasswordField(Rect position, string password, char maskChar, GUIStyle style) { return PasswordField(position, password, maskChar, -1, style); }
+		public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style)
+		{
+			password = Typed(position, password, maxLength);
+			Record("PasswordField", position, new string(maskChar, password.Length), null);
+			return password;
+		}
+
+		// The text with what was typed this frame, when the field has the focus.
+		static string Typed(Rect position, string text, int maxLength)
+		{
 			string name = ControlName();
 			if (Input.GetMouseButtonDown(0) && MouseIn(position)) s_Focused = name;
 			text = text ?? "";
@@ -169,7 +186,6 @@ namespace UnityEngine
 				text += Input.inputString;
 				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
 			}
-			Record("TextField", position, text, null);
 			return text;
 		}
 

@@ -183,5 +183,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Scene.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Scene.CancelInvoke(this); }
+		public void CancelInvoke(string methodName) { Scene.CancelInvoke(this, methodName); }
 	}
 }

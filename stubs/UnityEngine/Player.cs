@@ -22,6 +22,8 @@ namespace UnityEngine
 		public static List<DrawnItem> Drawn = new List<DrawnItem>();
 		public static List<string> Logs = new List<string>();
 		public static List<Exception> Errors = new List<Exception>();
+		// Debug.DrawLine's lines, from and to
+		public static List<Vector3[]> Lines = new List<Vector3[]>();
 
 		public static string DataPath { get { return Application.dataPath; } set { Application.dataPath = value; } }
 		public static string SrcValue { get { return Application.srcValue; } set { Application.srcValue = value; } }
@@ -36,6 +38,7 @@ namespace UnityEngine
 			Logs.Clear();
 			Errors.Clear();
 			Drawn.Clear();
+			Lines.Clear();
 			Screen.width = 688;
 			Screen.height = 375;
 			Screen.fullScreen = false;

@@ -109,7 +109,7 @@ namespace UnityEngine
 			Player.Errors.Add(e);
 			Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end) { Player.Lines.Add(new Vector3[] { start, end }); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { DrawLine(start, end); }
 	}
 }
