@@ -55,7 +55,7 @@ public class BackEndServer : IDisposable
 	}
 }
 
-// Jobs 10 and 11: CallezoBackEnd's calls, the back-end panel and the Score level against the back end.
+// CallezoBackEnd's calls, the back-end panel and the Score level against the back end.
 public class BackEndTests : EngineTest, IClassFixture<BackEndServer>
 {
 	readonly BackEndServer m_Server;

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 3, job 8: the coyote through the Game level.
+// The coyote through the Game level.
 public class CoyoteTests : EngineTest
 {
 	static CoyoteStats cs;

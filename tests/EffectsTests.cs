@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 16: scene effects over a few frames.
+// Scene effects over a few frames.
 public class EffectsTests : EngineTest
 {
 	static T Add<T>(GameObject go) where T : Component { return (T)go.AddComponent(typeof(T)); }

@@ -10,7 +10,7 @@ using Xunit;
 using static StringConsts;
 using Object = UnityEngine.Object;
 
-// Issue 8: jobs 1, 3, 4, 6, 7 and 9 through the example's levels, checked on what GUI draws.
+// Boot, menu, countdown, seeds, props and the pause menu through the example's levels, checked on what GUI draws.
 public class GameTests : EngineTest
 {
 	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;

@@ -5,7 +5,7 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Job 17: FpsMeter, DebugEx, Md5.hash, BackEndResponseParser.
+// Helpers: FpsMeter, DebugEx, Md5.hash, BackEndResponseParser.
 public class HelperTests : EngineTest
 {
 	[Fact]

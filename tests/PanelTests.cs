@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 12: the test panels' buttons drive the HUD, the messages and a GUI group.
+// The test panels' buttons drive the HUD, the messages and a GUI group.
 public class PanelTests : EngineTest
 {
 	// A visible GUI object, as the Game level makes one (inside Player.Build).

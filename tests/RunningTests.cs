@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 3, job 5: running on the winding road through the Game level.
+// Running on the winding road through the Game level.
 public class RunningTests : EngineTest
 {
 	Transform road;

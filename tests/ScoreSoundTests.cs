@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 4: the score (jobs 5, 6, 7, 10) through the Game level, and the SoundManager's channels.
+// The score through the Game level, and the SoundManager's channels.
 public class ScoreSoundTests : EngineTest
 {
 	// A replay of the Game level (the menu skipped, the first prop due soon) run until the bird runs.

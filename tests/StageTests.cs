@@ -3,7 +3,7 @@ using StagePack;
 using UnityEngine;
 using Xunit;
 
-// Job 15: Switcher stage sequences, started by Activator or SwitcherTriggerActivator.
+// Switcher stage sequences, started by Activator or SwitcherTriggerActivator.
 public class StageTests : EngineTest
 {
 	static T Add<T>(GameObject go) where T : Component { return (T)go.AddComponent(typeof(T)); }

@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Issue 5, job 2: the strings file the page names (language=, else strings-en.xml) loads and labels take their texts.
+// The strings file the page names (language=, else strings-en.xml) loads and labels take their texts.
 public class StringsTests : EngineTest
 {
 	// The loader keeps its state in statics: clear it and the table, then point the page and data folder.
