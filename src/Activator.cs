@@ -1,5 +1,5 @@
 /*
- * Starts the assigned Switcher's stage sequence on the first Update only; fst keeps it from being
+ * Starts the assigned Switcher's stage sequence on the first Update only; firstUpdate keeps it from being
  * called again.
  */
 using UnityEngine;
@@ -10,7 +10,7 @@ public class Activator : MonoBehaviour {
 	
 	public Switcher switcher;
 	
-	bool fst=true;
+	bool firstUpdate=true;
 	// Use this for initialization
 	void Start () {
 	
@@ -19,8 +19,8 @@ public class Activator : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		if(fst){
-			fst=false;
+		if(firstUpdate){
+			firstUpdate=false;
 			switcher.Play();
 		}
 	

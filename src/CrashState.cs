@@ -10,7 +10,7 @@ public class Crash : BaseState
 	public event Crashed OnCrash;
 	public event Crashed OnLevelUpCrash;
 	public bool showMsg;
-	bool firstLoop;
+	bool firstLoopDone;
 	float animFirstLoopTime;
 	
 	public override void Awake()
@@ -72,7 +72,7 @@ public class Crash : BaseState
 		
 		characterAnimation.Play("crash");
 		animFirstLoopTime = characterAnimation["crash"].length;
-		firstLoop = false;
+		firstLoopDone = false;
 		
 	}
 	
@@ -81,9 +81,9 @@ public class Crash : BaseState
 		animFirstLoopTime -= Time.deltaTime;
 		if(animFirstLoopTime < 0)
 		{
-			firstLoop = true;
+			firstLoopDone = true;
 		}
-		if(firstLoop)
+		if(firstLoopDone)
 		{
 			Vector3 newPos = character.transform.position;
 			newPos.z -= 5 * TimeManager.GetDeltaTime();

@@ -48,8 +48,7 @@ public class Decelerate : BaseState
     {
         if (!focusActive)
         {
-            float ad = PlayerStateMaster.movement.z * ss.animMaxSpeed / ss.maxSpeed;
-            characterAnimation["run2"].speed = ad;
+            characterAnimation["run2"].speed = PlayerStateMaster.movement.z * ss.animMaxSpeed / ss.maxSpeed;
             //linear speed decrease (if not minimum), else, go to idle state.
             if (PlayerStateMaster.movement.z > ss.minSpeed)
             {
@@ -68,23 +67,23 @@ public class Decelerate : BaseState
         ScoreMaster.instance.SetScore(PlayerStateMaster.movement.z / ss.minSpeed);
 
         //TURNING
-        float a = ((Input.GetAxis("Horizontal") * ss.minTurn));
+        float sideMove = Input.GetAxis("Horizontal") * ss.minTurn;
 
         ray.direction = Vector3.down;
         ray.origin = character.transform.position + new Vector3(1, 1, 0);
         RoadCreator.meshCollider.Raycast(ray, out info, 100f);
         if (info.collider == null)
         {
-            a = -5;
+            sideMove = -5;
         }
 
         ray.origin = character.transform.position + new Vector3(-1, 1, 0);
         RoadCreator.meshCollider.Raycast(ray, out info, 100f);
         if (info.collider == null)
         {
-            a = 5;
+            sideMove = 5;
         }
 
-        PlayerStateMaster.movement.x = a;
+        PlayerStateMaster.movement.x = sideMove;
     }
 }

@@ -27,10 +27,10 @@ public class Follow : MonoBehaviour {
 	
 	public static Follow instance;
 	
-	float vel;
-	float vel1;
-	float vel2;
-	float vel3;
+	float followVelocityY;
+	float followVelocityZ;
+	float chaseVelocityY;
+	float chaseVelocityZ;
 	
 	Vector3 wantedPosition;
 	
@@ -42,7 +42,7 @@ public class Follow : MonoBehaviour {
 	public float crashTime;
 	float crashCountdown;
 	
-	Transform noise;
+	Transform cameraPos;
 	
 	Transform[] countdown;
 	
@@ -65,10 +65,10 @@ public class Follow : MonoBehaviour {
 	{
 		transitionTime = 0;	
 		currentCountdown = 0;
-		noise = GameObject.Find("CameraPos").transform;
-		MessagesManager.s_Instance.Message2FinishedEvent += new MessageEventHandler(countdownState);
-		MessagesManager.s_Instance.Message1FinishedEvent += new MessageEventHandler(countdownState);
-		MessagesManager.s_Instance.MessageAfterGOFinishedEvent += new MessageEventHandler(howToEnd);
+		cameraPos = GameObject.Find("CameraPos").transform;
+		MessagesManager.s_Instance.Message2FinishedEvent += new MessageEventHandler(countdownStep);
+		MessagesManager.s_Instance.Message1FinishedEvent += new MessageEventHandler(countdownStep);
+		MessagesManager.s_Instance.MessageAfterGOFinishedEvent += new MessageEventHandler(goFinished);
 		countdown = new Transform[]{GameObject.Find("countdown3").transform, GameObject.Find("countdown2").transform, GameObject.Find("countdown1").transform};
 	}
 	
@@ -86,22 +86,22 @@ public class Follow : MonoBehaviour {
 			break;
 		case CameraState.FollowCam:
 			wantedPosition.x = target.position.x;	
-			wantedPosition.y = Mathf.SmoothDamp(cam.transform.position.y, target.position.y + height, ref vel, 3f);
-			wantedPosition.z = Mathf.SmoothDamp(cam.transform.position.z, target.position.z - distance, ref vel1, 3f);
+			wantedPosition.y = Mathf.SmoothDamp(cam.transform.position.y, target.position.y + height, ref followVelocityY, 3f);
+			wantedPosition.z = Mathf.SmoothDamp(cam.transform.position.z, target.position.z - distance, ref followVelocityZ, 3f);
 			cam.transform.position = wantedPosition;
 			cam.transform.LookAt(target, Vector3.Lerp(cam.transform.up, target.up, Time.deltaTime * waveSpeed));
 			break;
 		case CameraState.ChaseCam:
 			wantedOrigin = (target.position + secondaryTarget.position) / 2.0f;
 			wantedPosition.x = target.position.x;	
-			wantedPosition.y = Mathf.SmoothDamp(cam.transform.position.y, target.position.y + chaseHeight, ref vel2, 3f);
-			wantedPosition.z = Mathf.SmoothDamp(cam.transform.position.z, target.position.z - chaseDistance, ref vel3, 3f);
+			wantedPosition.y = Mathf.SmoothDamp(cam.transform.position.y, target.position.y + chaseHeight, ref chaseVelocityY, 3f);
+			wantedPosition.z = Mathf.SmoothDamp(cam.transform.position.z, target.position.z - chaseDistance, ref chaseVelocityZ, 3f);
 			cam.transform.position = wantedPosition;
 			cam.transform.LookAt(target, Vector3.Lerp(cam.transform.up, target.up, Time.deltaTime * waveSpeed));
 			break;
 		case CameraState.RunnerCaught:
 			transitionTime += Time.deltaTime * transitionSpeed;
-			cam.transform.position = Vector3.Lerp(cam.transform.position, noise.position, transitionTime);
+			cam.transform.position = Vector3.Lerp(cam.transform.position, cameraPos.position, transitionTime);
 			cam.transform.LookAt(cutSceneTarget, Vector3.up);
 			break;
 		case CameraState.BackToRoad:
@@ -125,13 +125,13 @@ public class Follow : MonoBehaviour {
 		}
 	}
 	
-	void countdownState(object sender)
+	void countdownStep(object sender)
 	{
 		currentCountdown++;
 		SoundManager.PlaySound(cam.transform.position, SndId.SND_COUNTDOWN);
 	}
 	
-	void howToEnd(object sender)
+	void goFinished(object sender)
 	{
 		cam.transform.position = target.TransformPoint(0, height, -distance);
 		SoundManager.PlaySound(cam.transform.position, SndId.SND_GO);

@@ -44,32 +44,31 @@ public class Idle : BaseState
         if (!focusActive)
         {
             PlayerStateMaster.movement.z = ss.minSpeed;
-            float ad = PlayerStateMaster.movement.z * ss.animMaxSpeed / ss.maxSpeed;
-            characterAnimation["run2"].speed = ad;
+            characterAnimation["run2"].speed = PlayerStateMaster.movement.z * ss.animMaxSpeed / ss.maxSpeed;
         }
 
         //SCORE
         ScoreMaster.instance.SetScore(PlayerStateMaster.movement.z / ss.minSpeed);
 
         //TURNING
-        float a = ((Input.GetAxis("Horizontal") * ss.minTurn));
+        float sideMove = Input.GetAxis("Horizontal") * ss.minTurn;
 
         ray.direction = Vector3.down;
         ray.origin = character.transform.position + new Vector3(1, 1, 0);
         RoadCreator.meshCollider.Raycast(ray, out info, 100f);
         if (info.collider == null)
         {
-            a = -10;
+            sideMove = -10;
         }
 
         ray.origin = character.transform.position + new Vector3(-1, 1, 0);
         RoadCreator.meshCollider.Raycast(ray, out info, 100f);
         if (info.collider == null)
         {
-            a = 10;
+            sideMove = 10;
         }
 
-        PlayerStateMaster.movement.x = a;
+        PlayerStateMaster.movement.x = sideMove;
     }
 
 

@@ -62,14 +62,14 @@ public class PlayerStateMaster : MonoBehaviour
         currentState = states[0];
 
         //all states need the animation so it's only going to get it once, instead of asking for it every time it is added to a state.
-        Animation a = GetComponentInChildren(typeof(Animation)) as Animation;
+        Animation characterAnimation = GetComponentInChildren(typeof(Animation)) as Animation;
 
         foreach(BaseState b in states)
         {
             //boring fixed values
             b.character = this.gameObject;
             b.enemy = coyote;
-            b.characterAnimation = a;
+            b.characterAnimation = characterAnimation;
             b.Awake();
         }
 

@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class Tailgate : BaseState 
 {	
-	Vector3 findThisPos;
+	Vector3 tailgatePos;
 	Vector3 newPos;
 	float approachSpeed;
 	
-	float vel;
+	float approachVelocity;
 	
 	public float waitForAttackTime;
 	
@@ -21,8 +21,8 @@ public class Tailgate : BaseState
 	float turboOffset;
 	
 	float lastInput;
-	float vel2;
-    float vel3;
+	float firstAlignVelocity;
+    float alignVelocity;
 	
 	public override void Awake()
 	{
@@ -68,9 +68,9 @@ public class Tailgate : BaseState
 		
 		if(LastState.Name != CoyoteStateMaster.STAYBEHIND && LastState.Name != CoyoteStateMaster.ATTACK && LastState.Name != CoyoteStateMaster.BRAKE)
 		{
-			Vector3 newpos = enemy.transform.position;
-			newpos.z -= cs.startDistance[CoyoteStateMaster.instance.timesCrashed];
-			character.transform.position = newpos;
+			Vector3 startPos = enemy.transform.position;
+			startPos.z -= cs.startDistance[CoyoteStateMaster.instance.timesCrashed];
+			character.transform.position = startPos;
 		}
 		
 		Follow.instance.SwapToChaseCam();
@@ -98,10 +98,10 @@ public class Tailgate : BaseState
 	
 	public override void FixedUpdate()
 	{
-		findThisPos = enemy.transform.position;
-		findThisPos.z -= cs.tailgateDistance;
+		tailgatePos = enemy.transform.position;
+		tailgatePos.z -= cs.tailgateDistance;
 		
-		approachSpeed = Mathf.SmoothDamp(approachSpeed, 50, ref vel, 
+		approachSpeed = Mathf.SmoothDamp(approachSpeed, 50, ref approachVelocity, 
 			cs.approachTime[CoyoteStateMaster.instance.timesCrashed], 1f);
 		
 		characterAnimation["attackPrepare"].speed = cat.prepare[CoyoteStateMaster.instance.timesCrashed] + speedPenalty;
@@ -120,7 +120,7 @@ public class Tailgate : BaseState
 			}
 		}
 		
-		newPos.z = Mathf.Lerp(character.transform.position.z, findThisPos.z, TimeManager.GetDeltaTime() * approachSpeed);
+		newPos.z = Mathf.Lerp(character.transform.position.z, tailgatePos.z, TimeManager.GetDeltaTime() * approachSpeed);
 		if(Input.GetAxisRaw("Turbo1") > 0)
 		{
 			if(HUDManager.GetSeedOMeterStatus() == SeedOMeterStatus.Green)
@@ -134,8 +134,8 @@ public class Tailgate : BaseState
 		
 		newPos.y = enemy.transform.position.y;
 		newPos.x = enemy.transform.position.x - (Input.GetAxis("Horizontal") * inputFactor);
-		newPos.x = Mathf.SmoothDamp(character.transform.position.x, newPos.x, ref vel2, cs.firstAlignFactor);
-		newPos.x = Mathf.SmoothDamp(newPos.x, enemy.transform.position.x, ref vel3, alignSpeed);
+		newPos.x = Mathf.SmoothDamp(character.transform.position.x, newPos.x, ref firstAlignVelocity, cs.firstAlignFactor);
+		newPos.x = Mathf.SmoothDamp(newPos.x, enemy.transform.position.x, ref alignVelocity, alignSpeed);
 
 		character.transform.position = newPos;
 		
