@@ -24,21 +24,21 @@ public class AlternativeEnding : MonoBehaviour
         }
         else
         {
-            if (Application.GetStreamProgressForLevel(2) == 1 && Application.loadedLevel != 2)
+            if (Application.GetStreamProgressForLevel((int)Scenes.List.Score) == 1 && Application.loadedLevel != (int)Scenes.List.Score)
             {
                 DontDestroyOnLoad(gameObject);
-                Application.LoadLevel(2);
+                Application.LoadLevel((int)Scenes.List.Score);
                 loadLevel = false;
             }
         }
 
-        if (Application.loadedLevel == 2)
+        if (Application.loadedLevel == (int)Scenes.List.Score)
         {
             GameObject hud = GameObject.Find("GUIRoot");
             if (hud != null)
             {
-                GameObject texture = GameObject.Find("GUITexture");
-                GuiTexture gt = texture.GetComponent(typeof(GuiTexture)) as GuiTexture;
+                GameObject textureObject = GameObject.Find("GUITexture");
+                GuiTexture gt = textureObject.GetComponent(typeof(GuiTexture)) as GuiTexture;
                 gt.SetTexture(image[0]);
 
                 Destroy(gameObject);

@@ -154,7 +154,7 @@ public class AnimColorFromTo : Tweenable {
 		}
 	}
 
-	void ColorFromTo_onMotionFinished (object obj)
+	void ColorFromTo_onMotionFinished (object sender)
 	{
 		if(m_AutoOut)
 		{

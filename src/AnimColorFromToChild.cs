@@ -155,7 +155,7 @@ public class AnimColorFromToChild : Tweenable {
 		}
 	}
 	
-	void ColorFromTo_onMotionFinished (object obj)
+	void ColorFromTo_onMotionFinished (object sender)
 	{
 		if(m_AutoOut)
 		{

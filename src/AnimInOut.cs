@@ -90,10 +90,10 @@ public class AnimInOut : GuiAnimation
 		if(this.IsContainer())
 		{
 			GuiObject child;
-			GuiObject[] temp = m_Container.Children;
-			for(int i=0, imax=temp.Length; i<imax; i++)
+			GuiObject[] children = m_Container.Children;
+			for(int i=0, imax=children.Length; i<imax; i++)
 			{
-				child = temp[i];
+				child = children[i];
 				child.x = (int)(child.base_x + child.base_pivot.x);
 				child.x -= (int)(child.base_pivot.x * xScale);
 				child.y = (int)(child.base_y + child.base_pivot.y);

@@ -10,7 +10,7 @@ public class AnimIntermitence : MonoBehaviour {
 	public float fadeFPS = 30;
 	
 	private GuiObject obj;
-	private bool currentlyVisible;
+	private bool nextVisible;
 	private int playIntervalId;
 	private int inIntervalId;
 	private int outIntervalId;
@@ -20,8 +20,8 @@ public class AnimIntermitence : MonoBehaviour {
 		
 		obj = (GuiObject)gameObject.GetComponent("GuiObject");
 		
-		currentlyVisible = false;
-		obj.visible = currentlyVisible;
+		nextVisible = false;
+		obj.visible = nextVisible;
 		
 		if(playOnStart)
 		{
@@ -99,14 +99,14 @@ public class AnimIntermitence : MonoBehaviour {
 	
 	private void changeVisibility(System.Object source, EventArgs e)
 	{
-		obj.visible = currentlyVisible;
-		if(currentlyVisible==false)
+		obj.visible = nextVisible;
+		if(nextVisible==false)
 		{
-			currentlyVisible = true;
+			nextVisible = true;
 		}
 		else
 		{
-			currentlyVisible = false;
+			nextVisible = false;
 		}
 	}
 	

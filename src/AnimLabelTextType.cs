@@ -7,7 +7,7 @@ public class AnimLabelTextType : MonoBehaviour {
 	
 	private GuiLabel obj;
 	
-	private string currentText;
+	private string fullText;
 	private int currentCharNum;
 	
 	private int playIntervalId;
@@ -18,7 +18,7 @@ public class AnimLabelTextType : MonoBehaviour {
 		
 		obj = gameObject.GetComponent(typeof(GuiLabel)) as GuiLabel;
 		
-		currentText = obj.text;
+		fullText = obj.text;
 		obj.text = "";
 		
 	}
@@ -40,7 +40,7 @@ public class AnimLabelTextType : MonoBehaviour {
 			currentCharNum = 0;
 			typeChar(this, null);
 			
-			if(currentText.Length>0) {
+			if(fullText.Length>0) {
 				float cadence = 1.0f / playFPS;
 
 				playIntervalId = Interval.SetInterval(cadence, new TimerElapsed(typeChar),true);
@@ -54,16 +54,16 @@ public class AnimLabelTextType : MonoBehaviour {
 		{
 			Interval.ClearInterval(playIntervalId);
 			
-			obj.text = currentText;
-			obj.SetText(currentText);
+			obj.text = fullText;
+			obj.SetText(fullText);
 		}
 	}
 	
 	private void typeChar(System.Object source,  EventArgs e)
 	{
-		if(currentCharNum<currentText.Length) {
+		if(currentCharNum<fullText.Length) {
 			
-			obj.text = obj.text + currentText[currentCharNum];
+			obj.text = obj.text + fullText[currentCharNum];
 			obj.SetText(obj.text);
 			
 			currentCharNum++;

@@ -6,7 +6,7 @@ public class AnimScaleFromTo : GuiAnimation
 	public int maxHeight;
 	public int minHeight;
 	public float time;
-	private bool startScale;
+	private bool isScaling;
 	private float currentProgress;
 	public float speed = 0.1f;
 	
@@ -14,12 +14,12 @@ public class AnimScaleFromTo : GuiAnimation
 	{
 		GuiUtils.SetVisible(gameObject, false);
 		currentTexture = gameObject.GetComponent(typeof(GuiTexture)) as GuiTexture;
-		startScale = false;
+		isScaling = false;
 	}
 	
 	public override void GuiAnimation_Update()
 	{
-		if(startScale)
+		if(isScaling)
 		{
 			currentProgress += speed;
 			currentTexture.height = (int)Mathf.Floor(currentProgress);
@@ -34,7 +34,7 @@ public class AnimScaleFromTo : GuiAnimation
 	private void StopScale()
 	{
 		GuiUtils.SetVisible(gameObject, false);
-		startScale = false;
+		isScaling = false;
 		currentProgress = 0.0f;
 	}
 	
@@ -43,6 +43,6 @@ public class AnimScaleFromTo : GuiAnimation
 		GuiUtils.SetVisible(gameObject, true);
 		currentTexture.height = minHeight;
 		currentProgress = minHeight;
-		startScale = true;
+		isScaling = true;
 	}
 }

@@ -14,21 +14,21 @@ public class CallezoBackendGUI : MonoBehaviour {
 	// ------
 	void OnGUI () {
 		// ===============
-		Rect rectSetCookie = new Rect(10, 10, 120, 32);
- 		if (GUI.Button(rectSetCookie, "Get Cookie")) {
+		Rect rectGetCookie = new Rect(10, 10, 120, 32);
+ 		if (GUI.Button(rectGetCookie, "Get Cookie")) {
 			CookieCutter.ReadCookiesFromBrowser();
 		}
 
 		// ===============
-		Rect rectGetCookie = new Rect(10, 42, 120, 32);
-		if (GUI.Button(rectGetCookie, "Set Cookie")) {
+		Rect rectSetCookie = new Rect(10, 42, 120, 32);
+		if (GUI.Button(rectSetCookie, "Set Cookie")) {
 			CookieCutter.SetCookie("sid", sid);
 			CookieCutter.SetCookie("username", "demo_user");
 		}
 
 		// ===============
-		Rect rectScore = new Rect(10, 74, 120, 32);
-		if (GUI.Button(rectScore, "Login")) {
+		Rect rectLogin = new Rect(10, 74, 120, 32);
+		if (GUI.Button(rectLogin, "Login")) {
 			CallezoBackEnd.Login("demo_user", "YOUR_PASSWORD", new BackEndCallbackStr(onLoginDone));
 		}
 

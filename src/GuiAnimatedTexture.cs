@@ -120,15 +120,15 @@ public class GuiAnimatedTexture : GuiTexture {
 		
 	}
 	
-	private int randomRangeExcept(int min, int max, int exc) {
+	private int randomRangeExcept(int min, int max, int excluded) {
 		if(max - min <= 1) {
 			return min;
 		}
-		int t=(int)Mathf.Floor(UnityEngine.Random.Range(min, max));
-		while(t==exc) { 
-			t=(int)Mathf.Floor(UnityEngine.Random.Range(min, max)); 
+		int frame=UnityEngine.Random.Range(min, max);
+		while(frame==excluded) { 
+			frame=UnityEngine.Random.Range(min, max); 
 		}
-		return (int)t;
+		return frame;
 	}
 	
 	private void OnDestroy() {

@@ -18,12 +18,12 @@ public class GuiManager : MonoBehaviour
 	public static GameObject s_CurrentGO = null;
 	
 	
-	public static void SetCurrentGUI(GuiTypes ht)
+	public static void SetCurrentGUI(GuiTypes guiType)
 	{
 		GameObject proposedGO = s_Instance.MainMenu;
 		
 		// Avoid Showing the Main Menu before HowToPlay clips ends
-		if (Splash.splashOnce && ht == GuiTypes.MainMenu )
+		if (Splash.splashOnce && guiType == GuiTypes.MainMenu )
 		{
 			GuiUtils.SetVisible(proposedGO, false);
 			SoundManager.StopMusic();//StopOur current music
@@ -39,11 +39,11 @@ public class GuiManager : MonoBehaviour
 
 		// Safely Make the Current GO to Go Out with an Animation
 		GuiUtils.Out(s_CurrentGO);
-		switch (ht)
+		switch (guiType)
 		{
 			case GuiTypes.MainMenu:
-				MainMenuManager main = (MainMenuManager)s_Instance.MainMenu.GetComponent(typeof(MainMenuManager));
-				main.SetDefaults();
+				MainMenuManager mainMenuManager = (MainMenuManager)s_Instance.MainMenu.GetComponent(typeof(MainMenuManager));
+				mainMenuManager.SetDefaults();
 				proposedGO = s_Instance.MainMenu;break;
 			case GuiTypes.HUD:		proposedGO = s_Instance.HUD;break;
 			case GuiTypes.IGM:		proposedGO = s_Instance.IGM;break;
@@ -65,12 +65,12 @@ public class GuiManager : MonoBehaviour
 		GuiUtils.SetVisible(HUD, false);
 		GuiUtils.SetVisible(IGM, false);
 		// Set Callbacks for OnMotionFinished Event for Each Element
-		GuiAnimation malive = (GuiAnimation)MainMenu.GetComponent(typeof(GuiAnimation));
-		malive.MotionFinishedEvent += new TweenEventHandler(MainMenu_OnMotionFinished);
-		GuiAnimation halive = (GuiAnimation)HUD.GetComponent(typeof(GuiAnimation));
-		halive.MotionFinishedEvent += new TweenEventHandler(HUD_OnMotionFinished);
-		GuiAnimation ialive = (GuiAnimation)IGM.GetComponent(typeof(GuiAnimation));
-		ialive.MotionFinishedEvent += new TweenEventHandler(IGM_OnMotionFinished);
+		GuiAnimation mainMenuAnim = (GuiAnimation)MainMenu.GetComponent(typeof(GuiAnimation));
+		mainMenuAnim.MotionFinishedEvent += new TweenEventHandler(MainMenu_OnMotionFinished);
+		GuiAnimation hudAnim = (GuiAnimation)HUD.GetComponent(typeof(GuiAnimation));
+		hudAnim.MotionFinishedEvent += new TweenEventHandler(HUD_OnMotionFinished);
+		GuiAnimation igmAnim = (GuiAnimation)IGM.GetComponent(typeof(GuiAnimation));
+		igmAnim.MotionFinishedEvent += new TweenEventHandler(IGM_OnMotionFinished);
 		// Zero Current GO
 		s_CurrentGO = null;
 	}

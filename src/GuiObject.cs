@@ -64,16 +64,16 @@ public class GuiObject : MonoBehaviour
 	public static Texture2D s_GuiFadeTexture;
 	
 	// call stuff
-	private MouseEventHandler ab;
+	private MouseEventHandler mouseEventHandler;
 	public event MouseEventHandler MouseEvent {
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		add {
-			ab = (MouseEventHandler) Delegate.Combine(ab, value);
+			mouseEventHandler = (MouseEventHandler) Delegate.Combine(mouseEventHandler, value);
 		}
 		
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		remove {
-			ab = (MouseEventHandler) Delegate.Remove(ab, value);
+			mouseEventHandler = (MouseEventHandler) Delegate.Remove(mouseEventHandler, value);
 		}
 	}
 	
@@ -271,8 +271,8 @@ public class GuiObject : MonoBehaviour
 		GuiParameters.previousMouseInteraction = MouseInteraction.MouseOver;
 		GuiParameters.previousMouseObject = this;
 		
-		if (ab != null) {
-			ab(this, new MouseEventArgs(MouseInteraction.MouseOver));
+		if (mouseEventHandler != null) {
+			mouseEventHandler(this, new MouseEventArgs(MouseInteraction.MouseOver));
 		}
 		
 		OnMouseOver();
@@ -282,8 +282,8 @@ public class GuiObject : MonoBehaviour
 	{
 		GuiParameters.previousMouseInteraction = MouseInteraction.MouseOut;
 		
-		if (ab != null) {
-			ab(this, new MouseEventArgs(MouseInteraction.MouseOut));
+		if (mouseEventHandler != null) {
+			mouseEventHandler(this, new MouseEventArgs(MouseInteraction.MouseOut));
 		}
 		
 		OnMouseOut();
@@ -295,8 +295,8 @@ public class GuiObject : MonoBehaviour
 		GuiParameters.previousMouseInteraction = MouseInteraction.MouseUp;
 		GuiParameters.previousMouseObject = this;
 		
-		if (ab != null) {
-			ab(this, new MouseEventArgs(MouseInteraction.MouseUp));
+		if (mouseEventHandler != null) {
+			mouseEventHandler(this, new MouseEventArgs(MouseInteraction.MouseUp));
 		}
 		
 		OnMouseUp();
@@ -308,8 +308,8 @@ public class GuiObject : MonoBehaviour
 		GuiParameters.previousMouseInteraction = MouseInteraction.MouseDown;
 		GuiParameters.previousMouseObject = this;
 		
-		if (ab != null) {
-			ab(this, new MouseEventArgs(MouseInteraction.MouseDown));
+		if (mouseEventHandler != null) {
+			mouseEventHandler(this, new MouseEventArgs(MouseInteraction.MouseDown));
 		}
 		
 		OnMouseDown();
@@ -321,8 +321,8 @@ public class GuiObject : MonoBehaviour
 		GuiParameters.previousMouseInteraction = MouseInteraction.DragOver;
 		GuiParameters.previousMouseObject = this;
 		
-		if (ab != null) {
-			ab(this, new MouseEventArgs(MouseInteraction.DragOver));
+		if (mouseEventHandler != null) {
+			mouseEventHandler(this, new MouseEventArgs(MouseInteraction.DragOver));
 		}
 		
 		OnMouseDragOver();
@@ -332,8 +332,8 @@ public class GuiObject : MonoBehaviour
 	{
 		GuiParameters.previousMouseInteraction = MouseInteraction.DragOut;
 		
-		if (ab != null) {
-			ab(this, new MouseEventArgs(MouseInteraction.DragOut));
+		if (mouseEventHandler != null) {
+			mouseEventHandler(this, new MouseEventArgs(MouseInteraction.DragOut));
 		}
 				
 		OnMouseDragOut();
@@ -414,8 +414,8 @@ public class GuiObject : MonoBehaviour
 		
 		// ahi estoy yo
 		if (MouseEnabled == true) {
-			Vector3 g = invert.MultiplyPoint3x4(mousepos);
-			if (finalRect.Contains(g)) {
+			Vector3 mousePoint = invert.MultiplyPoint3x4(mousepos);
+			if (finalRect.Contains(mousePoint)) {
 				// si es la primera vez seteo mouse over
 				if (GuiParameters.previousMouseObject == null) {
 					if ( Input.GetMouseButton(0) == true)  {

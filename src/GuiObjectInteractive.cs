@@ -30,7 +30,7 @@ public class GuiObjectInteractive : GuiObject
 	public override void GuiDraw ()
 	{
 		base.GuiDraw ();
-		// esto es para que cuando se llame a "FocusObject()" sepan el nombre
+		// esto es para que cuando se llame a "GUI.FocusControl()" sepan el nombre
 		GUI.SetNextControlName (name);
 	}
 	

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// This class is used to build and draw a GuitTexture which repeats the image x number of times
+// This class is used to build and draw a GuiTexture which repeats the image x number of times
 public class GuiTileableTexture : GuiTexture
 {
 	

@@ -37,11 +37,11 @@ public class GuiUtils
 	}
 	
 	//Automatically set visible status for all the GUI Elements in a Hyerarchy
-	public static void SetVisible(GameObject go, bool flag)
+	public static void SetVisible(GameObject go, bool visible)
 	{
 		if(!go) return;
 		GuiObject c = (GuiObject)go.GetComponent(typeof(GuiObject));
 		if(!c) return;
-		c.visible = flag;
+		c.visible = visible;
 	}
 }

@@ -159,8 +159,8 @@ public class HUDManager : MonoBehaviour
 		
 		Rect mask = GuiMaskedTexture.GetMaskRect(SeedOMeterMask);
 		
-		float centerY = m_SeedOMeterVal * m_SeedOMeterStartRect.height / 100f;
-		float yOff = m_SeedOMeterStartRect.height - centerY;
+		float filledHeight = m_SeedOMeterVal * m_SeedOMeterStartRect.height / 100f;
+		float yOff = m_SeedOMeterStartRect.height - filledHeight;
 		mask.y = m_SeedOMeterStartRect.y + yOff ;
 		mask.height = m_SeedOMeterStartRect.height - yOff;
 		

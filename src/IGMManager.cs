@@ -64,16 +64,16 @@ public class IGMManager : MonoBehaviour
 			GuiUtils.SetVisible(RestartGO[BUTTON_OVER], true);
 			GuiUtils.SetVisible(AreYouSure, true);
 			
-			GuiTexture sender_texture;
+			GuiTexture buttonTexture;
 			
-			sender_texture = RestartGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
-			sender_texture.MouseEnabled = false;
+			buttonTexture = RestartGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
+			buttonTexture.MouseEnabled = false;
 			
-			sender_texture = BackToGameGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
-			sender_texture.MouseEnabled = false;
+			buttonTexture = BackToGameGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
+			buttonTexture.MouseEnabled = false;
 			
-			sender_texture = SoundIcon.GetComponent(typeof(GuiTexture)) as GuiTexture;
-			sender_texture.MouseEnabled = false;
+			buttonTexture = SoundIcon.GetComponent(typeof(GuiTexture)) as GuiTexture;
+			buttonTexture.MouseEnabled = false;
 		}
 		else if(e.Type == MouseInteraction.MouseOver ||
 			    e.Type == MouseInteraction.MouseDown) 
@@ -119,13 +119,13 @@ public class IGMManager : MonoBehaviour
 			GuiUtils.SetVisible(SureCancel[BUTTON_NORMAL], false);
 			GuiUtils.SetVisible(SureCancel[BUTTON_OVER],   true);
 			
-			GuiTexture sender_texture;
-			sender_texture = RestartGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
-			sender_texture.MouseEnabled = true;
-			sender_texture = BackToGameGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
-			sender_texture.MouseEnabled = true;
-			sender_texture = SoundIcon.GetComponent(typeof(GuiTexture)) as GuiTexture;
-			sender_texture.MouseEnabled = true;
+			GuiTexture buttonTexture;
+			buttonTexture = RestartGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
+			buttonTexture.MouseEnabled = true;
+			buttonTexture = BackToGameGO[BUTTON_REGION].GetComponent(typeof(GuiTexture)) as GuiTexture;
+			buttonTexture.MouseEnabled = true;
+			buttonTexture = SoundIcon.GetComponent(typeof(GuiTexture)) as GuiTexture;
+			buttonTexture.MouseEnabled = true;
 			GuiUtils.SetVisible(AreYouSure, false);
 		}
 		else if(e.Type == MouseInteraction.MouseOver ||

@@ -6,7 +6,7 @@ public class TextureOffseter : MonoBehaviour
 	public float valx;
 	public float valy;
 	public Color c;
-	Vector2 tex = Vector2.zero;
+	Vector2 textureOffset = Vector2.zero;
 	// Use this for initialization
 	void Start () 
 	{
@@ -16,10 +16,10 @@ public class TextureOffseter : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		tex.x += valx * Time.deltaTime;
-		tex.y += valy * Time.deltaTime;
+		textureOffset.x += valx * Time.deltaTime;
+		textureOffset.y += valy * Time.deltaTime;
 		
-		go.renderer.material.SetTextureOffset("_MainTex",tex);
+		go.renderer.material.SetTextureOffset("_MainTex",textureOffset);
 		go.renderer.material.SetColor("_Color",c);
 	}
 }

@@ -5,8 +5,8 @@ public class offset : MonoBehaviour
 	public GameObject go;
 	public float valx;
 	public float valy;
-	float texx = 0;
-	float texy = 0;
+	float offsetX = 0;
+	float offsetY = 0;
 	// Use this for initialization
 	void Start () 
 	{
@@ -16,9 +16,9 @@ public class offset : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		texx += valx * Time.deltaTime;
-		texy += valy * Time.deltaTime;
+		offsetX += valx * Time.deltaTime;
+		offsetY += valy * Time.deltaTime;
 		
-		go.renderer.material.mainTextureOffset = new Vector2(texx,texy);
+		go.renderer.material.mainTextureOffset = new Vector2(offsetX,offsetY);
 	}
 }
