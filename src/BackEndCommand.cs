@@ -58,7 +58,7 @@ public class BackEndCommand {
 				// Aqui se lee la respuesta del comando
 				if (CommandEnd(out msg))
 					_status = CommResult.DONE_OK;
-				else if (msg == "NOT_LOGGED_IN")
+				else if (msg == BackEndLogin.NOT_LOGGED_IN)
 					_status = CommResult.DONE_NOT_LOGGED;
 				else
 					_status = CommResult.DONE_ERROR;

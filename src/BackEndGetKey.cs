@@ -25,7 +25,7 @@ public class BackEndGetKey : BackEndCommand {
 
 	// ------
 	private void GetKeyStart() {
-		Debug.Log(string.Format("<get-key send>" ));
+		Debug.Log("<get-key send>");
 
 		// Preparamos todo
 		BackEndHttpUtil.GetMethod(

@@ -25,7 +25,7 @@ public class BackEndGetScores : BackEndCommand {
 
 	// ------
 	private void DumpStart() {
-		Debug.Log(string.Format("<dump send>" ));
+		Debug.Log("<dump send>");
 
 		// Preparamos todo
 		BackEndHttpUtil.GetMethod(

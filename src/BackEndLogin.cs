@@ -28,7 +28,7 @@ public class BackEndLogin : BackEndCommand {
 
 	// ------
 	private void LoginStart(string user, string passwd) {
-		Debug.Log(string.Format("<login send>" ));
+		Debug.Log("<login send>");
 
 		// Preparamos todo
 		BackEndHttpUtil.GetMethod(

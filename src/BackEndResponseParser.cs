@@ -13,24 +13,23 @@ public class BackEndResponseParser {
 		TextReader tr = new StringReader(response);
 		XmlTextReader xmlreader = new XmlTextReader(tr);
 
-		string r = string.Empty;
+		string lastText = string.Empty;
 
 		while (xmlreader.Read()) {
-		 	XmlNodeType nType = xmlreader.NodeType;
-			switch (nType) {
+			switch (xmlreader.NodeType) {
 			case XmlNodeType.Element:
 				break;
 			case XmlNodeType.ProcessingInstruction:
 				break;
 			case XmlNodeType.Text:
-				r = xmlreader.Value;
+				lastText = xmlreader.Value;
 				break;
 			}
 		}
 		xmlreader.Close();
 		tr.Close();
 
-		return r;
+		return lastText;
 	}
 
 	// =========================================================
@@ -45,9 +44,7 @@ public class BackEndResponseParser {
 		XmlTextReader xmlreader = new XmlTextReader(tr);
 
 		while (xmlreader.Read()) {
-		 	XmlNodeType nType = xmlreader.NodeType;
-
-			switch (nType) {
+			switch (xmlreader.NodeType) {
 			case XmlNodeType.Element:
 				string nName = xmlreader.Name;
 				if (nName != null) {

@@ -96,7 +96,7 @@ public class CallezoBackEnd : MonoBehaviour {
 		if (cancel)
 			return;
 		if (cr == CommResult.DONE_OK) {
-			GetKey(new BackEndCallbackStr(onPostScoreToOnGetKey));
+			GetKey(new BackEndCallbackStr(onPostScoreGetKeyDone));
 		} else {
 			Debug.Log("The user is not logued in.");
 			_onPostScoreHLDone(cr, msg);
@@ -104,7 +104,7 @@ public class CallezoBackEnd : MonoBehaviour {
 	}
 
 	// Cuando el getkey nos devuelve la clave
-	private static void onPostScoreToOnGetKey(CommResult cr, string msg) {
+	private static void onPostScoreGetKeyDone(CommResult cr, string msg) {
 		if (cr == CommResult.DONE_OK) {
 			PostScore(key, username, scoreToPost, _onPostScoreHLDone);
 		} else {

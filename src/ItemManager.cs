@@ -86,8 +86,8 @@ public class ItemManager : MonoBehaviour
 		float guide = Random.RandomRange(0, ItemRandomOffset);
 		float basePos = 0.0f;
 		
-		GameObject newProp = (GameObject) Instantiate(item[idx].gameObject);
-		newProp.SetActiveRecursively(true);
+		GameObject newItem = (GameObject) Instantiate(item[idx].gameObject);
+		newItem.SetActiveRecursively(true);
 		
 		switch (m_ItemSide) {
 			case SpawnSide.LEFT :
@@ -109,7 +109,7 @@ public class ItemManager : MonoBehaviour
 				break;			
 		}
 		
-		newProp.transform.position = roadCreator.GetLastPosition() + new Vector3(basePos + guide, 0, -5.0f);
+		newItem.transform.position = roadCreator.GetLastPosition() + new Vector3(basePos + guide, 0, -5.0f);
 		if (--itemsToChange < 0)
 		{
 			itemsToChange = minItemsToChange;
@@ -123,11 +123,11 @@ public class ItemManager : MonoBehaviour
 	private void RecountItems() 
 	{
 		Component[] comArray = GetComponentsInChildren(typeof(Item));
-		int nents = comArray.Length;
-		if (nents > 0)
+		int count = comArray.Length;
+		if (count > 0)
 		{
-			item = new Item[nents];
-			for (int i = 0; i < nents; i++)
+			item = new Item[count];
+			for (int i = 0; i < count; i++)
 			{
 				item[i] = comArray[i] as Item;
 			}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public partial class LoseGame : BaseState
 {
-    private Transform netPos;
+    private Transform netJoint;
 
     public LoseGame()
     {
@@ -19,7 +19,7 @@ public partial class LoseGame : BaseState
             //need to get the position of the net
             if(t.name == "net_jnt4") 
             {
-                netPos = t;
+                netJoint = t;
             }
         }
         GetParticleSystem();
@@ -62,6 +62,6 @@ public partial class LoseGame : BaseState
 
     public override void LateUpdate()
     {
-        character.transform.position = netPos.position;
+        character.transform.position = netJoint.position;
     }
 }

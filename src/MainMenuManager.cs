@@ -118,8 +118,7 @@ public class MainMenuManager : MonoBehaviour
 		if(m_State != States.HowToPlay) return;
 		if(Input.GetKeyUp(KeyCode.Space))
 		{
-			MouseEventArgs mea = new MouseEventArgs(MouseInteraction.MouseUp);
-			MainMenu_OnTutorialButtonNext(m_TutorialButtonNext, mea);
+			MainMenu_OnTutorialButtonNext(m_TutorialButtonNext, new MouseEventArgs(MouseInteraction.MouseUp));
 		}
 	}
     private void MainMenu_OnTutorialButtonNext(object sender, MouseEventArgs e)

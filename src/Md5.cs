@@ -8,15 +8,15 @@ public class Md5 {
  	public Md5() {
 	}
 
-	public static string hash(string strToEncrypt) {
+	public static string hash(string strToHash) {
 		UTF8Encoding ue = new UTF8Encoding();
-		byte[] bytes = ue.GetBytes(strToEncrypt);
+		byte[] bytes = ue.GetBytes(strToHash);
 		
-		// encrypt bytes
+		// hash bytes
 		MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 		byte[] hashBytes = md5.ComputeHash(bytes);
 		
-		// Convert the encrypted bytes back to a string (base 16)
+		// Convert the hash bytes back to a string (base 16)
 		string hashString = "";
 		
 		for (int i = 0; i < hashBytes.Length; i++) {

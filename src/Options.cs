@@ -18,12 +18,12 @@ public class Options : MonoBehaviour
 	public static Options instance;
 	public static bool optionsEnabled=false;
 
-	static float currentScale;
+	static float savedTimeScale;
 
 	public void Awake()
 	{
 		instance=this;
-		currentScale = Time.timeScale;
+		savedTimeScale = Time.timeScale;
 		OnPause = false;
 		optionsEnabled = false;
 	}
@@ -65,7 +65,7 @@ public class Options : MonoBehaviour
 					instance.GamePaused(instance);
 				}
 			
-				currentScale = Time.timeScale;
+				savedTimeScale = Time.timeScale;
 				Time.timeScale = 0;
 					
 				if(optionsEnabled)
@@ -82,7 +82,7 @@ public class Options : MonoBehaviour
 					instance.GameResumed(instance);
 				}
 			
-				Time.timeScale = currentScale;
+				Time.timeScale = savedTimeScale;
 					
 				if(optionsEnabled)
 				{

@@ -71,7 +71,7 @@ public class PropManager : MonoBehaviour
 		m_SegmentCounter++;
 		if (--m_SegmentToSwitchModes < 0)
 		{
-			m_Mode = (Modes) ((int) ( (int) m_Mode + 1) % (int) Modes.MAX);
+			m_Mode = (Modes) (((int) m_Mode + 1) % (int) Modes.MAX);
 			m_SegmentToSwitchModes = SegmentsToSwitchBetweenModes;
 		}
 		if (m_SegmentCounter > m_SegmentGoal)
@@ -81,43 +81,43 @@ public class PropManager : MonoBehaviour
 				
 			int idx = Random.RandomRange(0, prop.Length);
 			float guide = Random.Range(0, 100);
-			float playerXpos = 0.0f;
+			float spawnX = 0.0f;
 			Vector3 pos = new Vector3(0,0,0);
 			
-			GameObject newProp = prop[idx].gameObject;
+			GameObject propTemplate = prop[idx].gameObject;
 			if (m_Mode == Modes.ONPLAYER)
-				m_Mode = (Modes) (Random.Range(0, 100) > 50 ? 0 : 1);
+				m_Mode = Random.Range(0, 100) > 50 ? Modes.RANDOM : Modes.SINE;
 			
 			switch (m_Mode) 
 			{
 			case Modes.RANDOM :
 				if (guide < 55)
 				{
-					playerXpos = LeftGuideForSpawns;
+					spawnX = LeftGuideForSpawns;
 				} else
 				{
-					playerXpos = RightGuideForSpawns;
+					spawnX = RightGuideForSpawns;
 				}
-				pos = roadCreator.GetLastPosition() + new Vector3(playerXpos, 0,0);  
+				pos = roadCreator.GetLastPosition() + new Vector3(spawnX, 0,0);  
 				break;
 				
 			case Modes.SINE :
-				playerXpos = Mathf.Sin(Time.timeSinceLevelLoad * Mathf.Deg2Rad) * 1.55f;
-				pos = roadCreator.GetLastPosition() + new Vector3(playerXpos, 0, 0);  
+				spawnX = Mathf.Sin(Time.timeSinceLevelLoad * Mathf.Deg2Rad) * 1.55f;
+				pos = roadCreator.GetLastPosition() + new Vector3(spawnX, 0, 0);  
 				break;
 				
 			case Modes.ONPLAYER :
-				Vector3 posp = m_Player.transform.localPosition;
-				pos = new Vector3(posp.x,0,roadCreator.GetLastPosition().z);
-				newProp = PropsToUseToHitThePlayer[Random.Range(0,PropsToUseToHitThePlayer.Length)].gameObject;
+				Vector3 playerPos = m_Player.transform.localPosition;
+				pos = new Vector3(playerPos.x,0,roadCreator.GetLastPosition().z);
+				propTemplate = PropsToUseToHitThePlayer[Random.Range(0,PropsToUseToHitThePlayer.Length)].gameObject;
 				break;
 			}
-			GameObject aux = (GameObject) Instantiate(newProp);
+			GameObject aux = (GameObject) Instantiate(propTemplate);
 			aux.SetActiveRecursively(true);
 			aux.name = "Prop" + m_Count;
 			m_Count++;
-			this.newProp = (Prop) aux.GetComponent(typeof(Prop));
-			s_List.Enqueue(this.newProp);
+			newProp = (Prop) aux.GetComponent(typeof(Prop));
+			s_List.Enqueue(newProp);
 			aux.transform.position = pos;
 			
 		}
@@ -129,11 +129,10 @@ public class PropManager : MonoBehaviour
 		if (s_List.Count <= 0)
 			return 9999;
 		
-		Prop prop1 = (Prop) s_List.Peek();
-		GameObject play = prop1.gameObject.transform.root.gameObject;		
-		Vector3 localPos = pos - play.gameObject.transform.position;
-		float ret = Mathf.Sqrt(localPos.x * localPos.x + localPos.y * localPos.y + localPos.z * localPos.z);
-		return ret;
+		Prop frontProp = (Prop) s_List.Peek();
+		GameObject propRoot = frontProp.gameObject.transform.root.gameObject;		
+		Vector3 localPos = pos - propRoot.gameObject.transform.position;
+		return Mathf.Sqrt(localPos.x * localPos.x + localPos.y * localPos.y + localPos.z * localPos.z);
 	}
 	
 	public static float GetCurrentRadius()
@@ -143,16 +142,16 @@ public class PropManager : MonoBehaviour
 		if (s_List.Count <= 0)
 			return 0.0f;
 			
-		Prop prop1 = (Prop) s_List.Peek();
-		return prop1.Radius;
+		Prop frontProp = (Prop) s_List.Peek();
+		return frontProp.Radius;
 	}
 	
 	public static void SwitchToNext()
 	{
-		Prop prop1 = (Prop) s_List.Peek();
-		GameObject play = prop1.gameObject.transform.root.gameObject;
-		play.transform.root.gameObject.SetActiveRecursively(false);
-		Destroy(play);
+		Prop frontProp = (Prop) s_List.Peek();
+		GameObject propRoot = frontProp.gameObject.transform.root.gameObject;
+		propRoot.transform.root.gameObject.SetActiveRecursively(false);
+		Destroy(propRoot);
 		Destroy((Prop) s_List.Dequeue());
 	}
 
@@ -164,11 +163,11 @@ public class PropManager : MonoBehaviour
 	private void RecountProps() 
 	{
 		Component[] comArray = GetComponentsInChildren(typeof(Prop));
-		int nents = comArray.Length;
-		if (nents > 0)
+		int count = comArray.Length;
+		if (count > 0)
 		{
-			prop = new Prop[nents];
-			for (int i = 0; i < nents; i++)
+			prop = new Prop[count];
+			for (int i = 0; i < count; i++)
 			{
 				prop[i] = comArray[i] as Prop;
 			}
@@ -183,9 +182,9 @@ public class PropManager : MonoBehaviour
 	}
 	public void SendTruck()
 	{
-		int random = Random.Range(0,5);
-		GameObject aux = (GameObject) Instantiate(propsToUseInEnding[random].gameObject);
-		Follow.instance.SetCurrentEnding(random);
+		int endingIndex = Random.Range(0,5);
+		GameObject aux = (GameObject) Instantiate(propsToUseInEnding[endingIndex].gameObject);
+		Follow.instance.SetCurrentEnding(endingIndex);
 		aux.name = "Prop" + m_Count;
 		m_Count++;
 		newProp = (Prop) aux.GetComponent(typeof(Prop));

@@ -30,7 +30,7 @@ public class RandomScale : MonoBehaviour
             remainingTime -= Time.deltaTime*1000;   // ms
         }
 
-        float percentageDone = (100f - (remainingTime*100f / (float)lastTimetoInterpolate)) / 100f;
+        float percentageDone = (100f - (remainingTime*100f / lastTimetoInterpolate)) / 100f;
         
         if(goingUp)
             transform.localScale = Vector3.Lerp(scale1, scale2, percentageDone);
