@@ -26,11 +26,11 @@ public static partial class Levels
 		for (int i = 0; i < 5; i++)
 		{
 			s_Trucks[i] = Player.MakePrefab(PropObject("Truck" + i, new Vector3(8, 4, 4)));
-			GameObject e = Obj("Ending" + i, null);
-			AlternativeEnding a = Add<AlternativeEnding>(e);
+			GameObject ending = Obj("Ending" + i, null);
+			AlternativeEnding a = Add<AlternativeEnding>(ending);
 			a.image = new Texture2D[] { Tex("ending_" + i, 688, 375) };
 			a.perImageTime = new float[] { 2.0f };
-			s_Endings[i] = Player.MakePrefab(e);
+			s_Endings[i] = Player.MakePrefab(ending);
 		}
 	}
 

@@ -72,25 +72,25 @@ public static class Program
 
 	static void Command(string line)
 	{
-		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-		switch (w[0])
+		string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		switch (words[0])
 		{
 		case "frames":
-			Frames(int.Parse(w[1]));
+			Frames(int.Parse(words[1]));
 			break;
 		case "hold":
-			Player.SetAxis(w[1], Number(w[2]));
+			Player.SetAxis(words[1], Number(words[2]));
 			break;
 		case "key":
-			if (w[1] == "Pause") Player.PressButton("Pause");
-			else Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+			if (words[1] == "Pause") Player.PressButton("Pause");
+			else Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 			Frames(1);
 			break;
 		case "mouse":
-			Player.SetMouse(Number(w[1]), Number(w[2]));
+			Player.SetMouse(Number(words[1]), Number(words[2]));
 			break;
 		case "click":
-			Player.SetMouse(Number(w[1]), Number(w[2]));
+			Player.SetMouse(Number(words[1]), Number(words[2]));
 			Frames(1);
 			Player.SetMouseButton(true);
 			Frames(1);
@@ -101,7 +101,7 @@ public static class Program
 			Player.SetInputString(Rest(line, 1));
 			break;
 		case "cookie":
-			CookieCutter.SetCookie(w[1], Rest(line, 2));
+			CookieCutter.SetCookie(words[1], Rest(line, 2));
 			break;
 		case "show":
 			Show();

@@ -241,9 +241,9 @@ public class BackEndTests : EngineTest, IClassFixture<BackEndServer>
 	[Fact]
 	public void ScoreLevelShowsAndPostsTheScoreAndTryAgainRestarts()
 	{
-		Player.RegisterLevel(0, Levels.BuildIntro);
-		Player.RegisterLevel(1, Levels.BuildGame);
-		Player.RegisterLevel(2, Levels.BuildScore);
+		Player.RegisterLevel((int)Scenes.List.Intro, Levels.BuildIntro);
+		Player.RegisterLevel((int)Scenes.List.Game, Levels.BuildGame);
+		Player.RegisterLevel((int)Scenes.List.Score, Levels.BuildScore);
 		Player.SrcValue = "http://localhost/game.html?backEndURL=" + m_Server.Url;
 		CookieCutter.SetCookie("username", "alice");
 
@@ -256,7 +256,7 @@ public class BackEndTests : EngineTest, IClassFixture<BackEndServer>
 			score = (ScoreMaster)new GameObject("Score").AddComponent(typeof(ScoreMaster));
 			score.score = 5678.4f;
 		});
-		Player.LoadLevel(2);
+		Player.LoadLevel((int)Scenes.List.Score);
 		Assert.Same(score, ScoreMaster.instance);
 
 		Assert.True(Until(() => Logged("PostScore result: DONE_OK")));
@@ -265,7 +265,7 @@ public class BackEndTests : EngineTest, IClassFixture<BackEndServer>
 		NoErrors();
 
 		Click(344, 315);
-		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal((int)Scenes.List.Game, Application.loadedLevel);
 		Assert.True(score == null);
 	}
 }

@@ -12,10 +12,10 @@ public class CoyoteTests : EngineTest
 	{
 		Splash.splashOnce = true;
 		Player.SrcValue = "http://localhost/game.html?language=strings-en.xml&backEndURL=http://127.0.0.1:1/";
-		Player.RegisterLevel(0, Levels.BuildIntro);
-		Player.RegisterLevel(1, Levels.BuildGame);
-		Player.RegisterLevel(2, Levels.BuildScore);
-		Player.LoadLevel(1);
+		Player.RegisterLevel((int)Scenes.List.Intro, Levels.BuildIntro);
+		Player.RegisterLevel((int)Scenes.List.Game, Levels.BuildGame);
+		Player.RegisterLevel((int)Scenes.List.Score, Levels.BuildScore);
+		Player.LoadLevel((int)Scenes.List.Game);
 		cs = (CoyoteStats)GameObject.Find("Coyote").GetComponent(typeof(CoyoteStats));
 		cs.chaseCooldown[0] = chase;
 		cs.prepareAttackCooldown = prepare;
@@ -74,9 +74,9 @@ public class CoyoteTests : EngineTest
 		Assert.True(GameObject.Find("ending"));
 		Player.RunFrame();
 		Assert.Contains(Player.Drawn, d => d.kind == "DrawTexture" && d.texture.StartsWith("ending_") && d.rect == new Rect(0, 0, Screen.width, Screen.height));
-		for (int i = 0; i < 200 && Application.loadedLevel != 2; i++)
+		for (int i = 0; i < 200 && Application.loadedLevel != (int)Scenes.List.Score; i++)
 			Player.RunFrame();
-		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal((int)Scenes.List.Score, Application.loadedLevel);
 		Player.RunFrame();
 		Assert.Contains(Player.Drawn, d => d.texture.StartsWith("ending_") && d.rect.width == 688);
 		NoErrors();

@@ -20,19 +20,19 @@ public class GameTests : EngineTest
 	// The example's levels, Deploy folder and page, the strings to be read again; the Game level loaded.
 	static void Game(bool replay, bool load = true)
 	{
-		string d = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(d, "Deploy")))
-			d = Path.GetDirectoryName(d);
-		Player.DataPath = Path.Combine(d, "Deploy");
+		string repoDir = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(repoDir, "Deploy")))
+			repoDir = Path.GetDirectoryName(repoDir);
+		Player.DataPath = Path.Combine(repoDir, "Deploy");
 		Player.SrcValue = "http://localhost/game.html?language=strings-en.xml";
-		Player.RegisterLevel(0, Levels.BuildIntro);
-		Player.RegisterLevel(1, Levels.BuildGame);
-		Player.RegisterLevel(2, Levels.BuildScore);
+		Player.RegisterLevel((int)Scenes.List.Intro, Levels.BuildIntro);
+		Player.RegisterLevel((int)Scenes.List.Game, Levels.BuildGame);
+		Player.RegisterLevel((int)Scenes.List.Score, Levels.BuildScore);
 		Set(typeof(LocalizationLoader), null, "m_StringsLoaded", false);
 		Splash.splashOnce = replay;
 		SoundManager.MasterVolume = 1;
 		if (load)
-			Player.LoadLevel(1);
+			Player.LoadLevel((int)Scenes.List.Game);
 	}
 
 	static void Until(Func<bool> done, int frames)
@@ -70,14 +70,14 @@ public class GameTests : EngineTest
 	[Fact]
 	public void BootDrawsTheProgressBarAndLoadsTheGameLevelOnceStreamed()
 	{
-		Player.RegisterLevel(0, Levels.BuildIntro);
-		Player.LoadLevel(0);
+		Player.RegisterLevel((int)Scenes.List.Intro, Levels.BuildIntro);
+		Player.LoadLevel((int)Scenes.List.Intro);
 		Player.RunFrames(2);
-		Assert.True(Application.loadedLevel == 0 && Shown("preloader_background") != null && Shown("preloader_bar") == null);
+		Assert.True(Application.loadedLevel == (int)Scenes.List.Intro && Shown("preloader_background") != null && Shown("preloader_bar") == null);
 		Game(false, false);
 		Player.RunFrame();
 		Assert.Equal(new Rect(144, 320, 400, 20), Shown("preloader_bar").rect);
-		Assert.True(Application.loadedLevel == 1 && !GameObject.Find("Intro") && !GameObject.Find("Preloader"));
+		Assert.True(Application.loadedLevel == (int)Scenes.List.Game && !GameObject.Find("Intro") && !GameObject.Find("Preloader"));
 		Player.RunFrame();
 		Assert.NotNull(Shown("menu_background"));
 		NoErrors();
@@ -260,9 +260,9 @@ public class GameTests : EngineTest
 		// paused: time, the runners and the sound stand still; the menu is shown
 		Player.PressButton("Pause");
 		Player.RunFrame();
-		float time = Time.time, z = ScoreMaster.instance.score;
+		float time = Time.time, score = ScoreMaster.instance.score;
 		Player.RunFrames(20);
-		Assert.True(Options.OnPause && Time.timeScale == 0 && Time.time == time && ScoreMaster.instance.score == z);
+		Assert.True(Options.OnPause && Time.timeScale == 0 && Time.time == time && ScoreMaster.instance.score == score);
 		Assert.DoesNotContain(Channels(), a => a.isPlaying);
 		Assert.True(Shown("igm_background") != null && Shown("seedometer_frame") == null);
 

@@ -41,7 +41,7 @@ public class GuiAnimationTests : EngineTest
 		return s;
 	}
 
-	static Rect R(GuiObject g) { return new Rect(g.x, g.y, g.width, g.height); }
+	static Rect RectOf(GuiObject g) { return new Rect(g.x, g.y, g.width, g.height); }
 
 	static Rect At(string texture) { return Player.Drawn.Single(d => d.texture == texture).rect; }
 
@@ -143,12 +143,12 @@ public class GuiAnimationTests : EngineTest
 			Assert.InRange(move.m_GuiObject.x, 0, 100);
 		}
 		Assert.Equal("In,Out", string.Join(",", seen));
-		Assert.Equal(new Rect(50, 25, 0, 0), R(zoom.m_GuiObject));
+		Assert.Equal(new Rect(50, 25, 0, 0), RectOf(zoom.m_GuiObject));
 		GuiUtils.In(zoom.gameObject);
 		GuiUtils.In(fade.gameObject);
 		Player.RunFrames(6);
-		Assert.Equal(new Rect(0, 0, 100, 50), R(zoom.m_GuiObject));
-		Assert.Equal(new Rect(10, 10, 20, 20), R(child));
+		Assert.Equal(new Rect(0, 0, 100, 50), RectOf(zoom.m_GuiObject));
+		Assert.Equal(new Rect(10, 10, 20, 20), RectOf(child));
 		Assert.Equal(Color.white, fade.m_GuiObject.color);
 		GuiUtils.Out(zoom.gameObject);
 		GuiUtils.Out(fade.gameObject);
@@ -183,7 +183,7 @@ public class GuiAnimationTests : EngineTest
 		Assert.Equal(50, box.width);
 		box.BroadcastMessage("goToSize", "S");
 		Player.RunFrames(6);
-		Assert.Equal(new Rect(0, 0, 100, 40), R(box));
+		Assert.Equal(new Rect(0, 0, 100, 40), RectOf(box));
 		box.BroadcastMessage("comeFromSize", "S");
 		Player.RunFrames(6);
 		Assert.Equal(20, box.height);
@@ -256,18 +256,18 @@ public class GuiAnimationTests : EngineTest
 			move.positionFromDuration = 0.2f;
 		});
 		Player.RunFrame();
-		Assert.Equal(new Rect(5, 5, 10, 10), R(box));
+		Assert.Equal(new Rect(5, 5, 10, 10), RectOf(box));
 		box.BroadcastMessage("goToPosition", "M");
 		Player.RunFrames(6);
-		Assert.Equal(new Rect(100, 40, 10, 10), R(box));
+		Assert.Equal(new Rect(100, 40, 10, 10), RectOf(box));
 		move.StartOut();
 		Player.RunFrames(5);
 		Assert.InRange(box.x, 40, 60);
 		Player.RunFrames(6);
-		Assert.Equal(new Rect(0, 0, 10, 10), R(box));
+		Assert.Equal(new Rect(0, 0, 10, 10), RectOf(box));
 		move.Reset();
 		Player.RunFrame();
-		Assert.Equal(new Rect(5, 5, 10, 10), R(box));
+		Assert.Equal(new Rect(5, 5, 10, 10), RectOf(box));
 	}
 
 	[Fact]

@@ -5,7 +5,7 @@ using Xunit;
 public class PanelTests : EngineTest
 {
 	// A visible GUI object, as the Game level makes one (inside Player.Build).
-	static T G<T>(string name, Component parent) where T : GuiObject
+	static T Gui<T>(string name, Component parent) where T : GuiObject
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
@@ -15,7 +15,7 @@ public class PanelTests : EngineTest
 		return g;
 	}
 
-	static T A<T>(Component c) where T : GuiAnimation
+	static T Anim<T>(Component c) where T : GuiAnimation
 	{
 		T a = (T)c.gameObject.AddComponent(typeof(T));
 		a.InDuration = a.OutDuration = 0.1f;
@@ -34,19 +34,19 @@ public class PanelTests : EngineTest
 			GuiRoot root = (GuiRoot)r.AddComponent(typeof(GuiRoot));
 			root.visible = true;
 			root.color = Color.white;
-			mask = G<GuiMaskedTexture>("SeedOMeter", root);
+			mask = Gui<GuiMaskedTexture>("SeedOMeter", root);
 			mask.maskRect = new Rect(0, 0, 20, 100);
-			for (int i = 0; i < 3; i++) radar[i] = G<GuiTexture>("Radar" + i, root);
-			GuiGroup group = G<GuiGroup>("MultiplierGroup", root);
-			multi = A<AnimInOut>(group);
-			focus = A<AnimInOut>(G<GuiTexture>("Focus", root));
-			turbo = A<AnimInOut>(G<GuiTexture>("Turbo", root));
+			for (int i = 0; i < 3; i++) radar[i] = Gui<GuiTexture>("Radar" + i, root);
+			GuiGroup group = Gui<GuiGroup>("MultiplierGroup", root);
+			multi = Anim<AnimInOut>(group);
+			focus = Anim<AnimInOut>(Gui<GuiTexture>("Focus", root));
+			turbo = Anim<AnimInOut>(Gui<GuiTexture>("Turbo", root));
 			HUDManager hud = (HUDManager)new GameObject("HUDManager").AddComponent(typeof(HUDManager));
 			hud.SeedOMeterMask = mask.gameObject;
 			hud.RadarStatus = new GameObject[] { radar[0].gameObject, radar[1].gameObject, radar[2].gameObject };
 			hud.MultiplierGroup = group.gameObject;
-			hud.MultiplierLabel = G<GuiLabel>("Multiplier", group).gameObject;
-			hud.ScoreLabel = G<GuiLabel>("Score", null).gameObject;
+			hud.MultiplierLabel = Gui<GuiLabel>("Multiplier", group).gameObject;
+			hud.ScoreLabel = Gui<GuiLabel>("Score", null).gameObject;
 			hud.focusMark = focus;
 			hud.turboMark = turbo;
 			hud.delayTime = 0.1f;
@@ -98,14 +98,14 @@ public class PanelTests : EngineTest
 		{
 			mm = (MessagesManager)new GameObject("MessagesManager").AddComponent(typeof(MessagesManager));
 			for (int i = 0; i < 10; i++) nums[i] = new Texture2D(8, 8);
-			for (int i = 0; i < 2; i++) cd[i] = A<AnimInOut>(G<GuiTexture>("countdown" + i, null));
-			up = A<AnimInOut>(G<GuiTexture>("LevelUp", null));
-			only = A<AnimInOut>(G<GuiTexture>("Only", null));
+			for (int i = 0; i < 2; i++) cd[i] = Anim<AnimInOut>(Gui<GuiTexture>("countdown" + i, null));
+			up = Anim<AnimInOut>(Gui<GuiTexture>("LevelUp", null));
+			only = Anim<AnimInOut>(Gui<GuiTexture>("Only", null));
 			mm.CountDownGO = new GameObject[] { cd[0].gameObject, cd[1].gameObject };
 			mm.LevelUpGO = up.gameObject;
 			mm.onlyDigit = only.gameObject;
-			mm.leftDigit = A<AnimInOut>(G<GuiTexture>("Left", null)).gameObject;
-			mm.riteDigit = A<AnimInOut>(G<GuiTexture>("Right", null)).gameObject;
+			mm.leftDigit = Anim<AnimInOut>(Gui<GuiTexture>("Left", null)).gameObject;
+			mm.riteDigit = Anim<AnimInOut>(Gui<GuiTexture>("Right", null)).gameObject;
 			mm.numbers = nums;
 			mm.CountDownWaitTimeBetween = 0.1f;
 			mm.LevelUpWaitTimeToDissapear = 0.2f;
@@ -142,10 +142,10 @@ public class PanelTests : EngineTest
 		{
 			GameObject m = new GameObject("GuiTestManager");
 			m.AddComponent(typeof(GuiTestManager));
-			g = G<GuiGroup>("GUIGroup", m.transform);
+			g = Gui<GuiGroup>("GUIGroup", m.transform);
 			g.width = 200;
 			g.height = 100;
-			AnimSizeFromTo s = A<AnimSizeFromTo>(g);
+			AnimSizeFromTo s = Anim<AnimSizeFromTo>(g);
 			s.OutScale = Vector2.one;
 			s.InScale = new Vector2(0.5f, 0.5f);
 			AnimColorFromTo c = (AnimColorFromTo)g.gameObject.AddComponent(typeof(AnimColorFromTo));

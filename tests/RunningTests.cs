@@ -15,8 +15,8 @@ public class RunningTests : EngineTest
 	void StartRound()
 	{
 		Splash.splashOnce = true;
-		Player.RegisterLevel(1, Levels.BuildGame);
-		Player.LoadLevel(1);
+		Player.RegisterLevel((int)Scenes.List.Game, Levels.BuildGame);
+		Player.LoadLevel((int)Scenes.List.Game);
 		road = GameObject.Find("Road").transform;
 		rc = (RoadCreator)road.GetComponent(typeof(RoadCreator));
 		rc.SegmentChangeEvent += (s, hw, t, side) => segments++;

@@ -10,9 +10,9 @@ public class ScoreSoundTests : EngineTest
 	static void StartRound()
 	{
 		Splash.splashOnce = true;
-		Player.RegisterLevel(1, Levels.BuildGame);
-		Player.RegisterLevel(2, Levels.BuildScore);
-		Player.LoadLevel(1);
+		Player.RegisterLevel((int)Scenes.List.Game, Levels.BuildGame);
+		Player.RegisterLevel((int)Scenes.List.Score, Levels.BuildScore);
+		Player.LoadLevel((int)Scenes.List.Game);
 		((PropManager)GameObject.Find("PropManager").GetComponent(typeof(PropManager))).FirstAmmountOfSegmentsToStart = 20;
 		for (int i = 0; i < 400 && !(PlayerStateMaster.instance.currentState is Idle); i++)
 			Player.RunFrame();
@@ -53,7 +53,7 @@ public class ScoreSoundTests : EngineTest
 
 		ScoreMaster kept = ScoreMaster.instance;
 		int score = (int)kept.score;
-		Player.LoadLevel(2);
+		Player.LoadLevel((int)Scenes.List.Score);
 		Player.RunFrame();
 		Assert.True(kept);
 		Assert.Same(kept, ScoreMaster.instance);

@@ -63,13 +63,13 @@ public class StringsTests : EngineTest
 	[Fact]
 	public void GameLevelReadsEnglishWithoutQueryAndTheMenuShowsIt()
 	{
-		string deploy = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(deploy, "Deploy", "strings-en.xml")))
-			deploy = Path.GetDirectoryName(deploy);
-		Page(Path.Combine(deploy, "Deploy"), "http://localhost/game.html");
+		string repoDir = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(repoDir, "Deploy", "strings-en.xml")))
+			repoDir = Path.GetDirectoryName(repoDir);
+		Page(Path.Combine(repoDir, "Deploy"), "http://localhost/game.html");
 		Splash.splashOnce = false;
-		Player.RegisterLevel(1, Levels.BuildGame);
-		Player.LoadLevel(1);
+		Player.RegisterLevel((int)Scenes.List.Game, Levels.BuildGame);
+		Player.LoadLevel((int)Scenes.List.Game);
 		Load();
 		Assert.Equal("strings-en.xml", LocalizationLoader.GetConfigFileName());
 		Assert.True(LocalizationLoader.AreStringsLoaded());

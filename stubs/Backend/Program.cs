@@ -24,8 +24,8 @@ public static class Program {
 			case "--port": port = int.Parse(args[i + 1]); break;
 			case "--hashkey": hashKey = args[i + 1]; break;
 			case "--user":
-				string[] up = args[i + 1].Split(':', 2);
-				users[up[0]] = up.Length > 1 ? up[1] : "";
+				string[] nameAndPassword = args[i + 1].Split(':', 2);
+				users[nameAndPassword[0]] = nameAndPassword.Length > 1 ? nameAndPassword[1] : "";
 				break;
 			default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 			}
@@ -44,14 +44,14 @@ public static class Program {
 		while (true) {
 			HttpListenerContext ctx = listener.GetContext();
 			string path = ctx.Request.Url.AbsolutePath.Trim('/');
-			NameValueCollection q = HttpUtility.ParseQueryString(ctx.Request.Url.Query);
+			NameValueCollection query = HttpUtility.ParseQueryString(ctx.Request.Url.Query);
 			int status = 200;
 			string answer;
 			switch (path) {
-			case "user/login": answer = Login(q["username"], q["password"]); break;
-			case "games/score/get-key": answer = GetKey(q["game"]); break;
-			case "games/score/save": answer = Save(q["game"], q["score"], q["k"], q["h"]); break;
-			case "games/score/dump": answer = Dump(q["game"]); break;
+			case "user/login": answer = Login(query["username"], query["password"]); break;
+			case "games/score/get-key": answer = GetKey(query["game"]); break;
+			case "games/score/save": answer = Save(query["game"], query["score"], query["k"], query["h"]); break;
+			case "games/score/dump": answer = Dump(query["game"]); break;
 			default: status = 404; answer = "not found"; break;
 			}
 			Console.WriteLine(ctx.Request.HttpMethod + " /" + path + " -> " + status + " " + answer.Replace("\n", "\\n"));

@@ -240,10 +240,10 @@ namespace UnityEngine
 				float det = a * (e * k - f * h) - b * (d * k - f * g) + c * (d * h - e * g);
 				Matrix4x4 r = identity;
 				if (det == 0) return new Matrix4x4();
-				float id = 1 / det;
-				r[0, 0] = (e * k - f * h) * id; r[0, 1] = (c * h - b * k) * id; r[0, 2] = (b * f - c * e) * id;
-				r[1, 0] = (f * g - d * k) * id; r[1, 1] = (a * k - c * g) * id; r[1, 2] = (c * d - a * f) * id;
-				r[2, 0] = (d * h - e * g) * id; r[2, 1] = (b * g - a * h) * id; r[2, 2] = (a * e - b * d) * id;
+				float invDet = 1 / det;
+				r[0, 0] = (e * k - f * h) * invDet; r[0, 1] = (c * h - b * k) * invDet; r[0, 2] = (b * f - c * e) * invDet;
+				r[1, 0] = (f * g - d * k) * invDet; r[1, 1] = (a * k - c * g) * invDet; r[1, 2] = (c * d - a * f) * invDet;
+				r[2, 0] = (d * h - e * g) * invDet; r[2, 1] = (b * g - a * h) * invDet; r[2, 2] = (a * e - b * d) * invDet;
 				Vector3 t = r.MultiplyVector(new Vector3(this[0, 3], this[1, 3], this[2, 3]));
 				r[0, 3] = -t.x; r[1, 3] = -t.y; r[2, 3] = -t.z;
 				return r;
