@@ -85,7 +85,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Material : Object
@@ -180,7 +179,6 @@ namespace UnityEngine
 			m_Pixels = new Color[width * height];
 		}
 
-		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			Color[] block = new Color[blockWidth * blockHeight];
@@ -197,7 +195,6 @@ namespace UnityEngine
 				for (int i = 0; i < blockWidth; i++)
 					m_Pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
 		}
-		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 	}
 

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public string name = "";
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { name = other.name; }
 	}
 
 	public class GUISkin : Object

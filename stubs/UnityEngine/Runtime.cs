@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 
 		internal static void Advance()
 		{
@@ -24,7 +23,6 @@ namespace UnityEngine
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
 			realtimeSinceStartup += fixedDeltaTime;
-			frameCount++;
 		}
 
 		internal static void Reset()
@@ -33,7 +31,6 @@ namespace UnityEngine
 			fixedDeltaTime = 0.02f;
 			deltaTime = 0;
 			time = timeSinceLevelLoad = realtimeSinceStartup = 0;
-			frameCount = 0;
 		}
 	}
 
