@@ -3,8 +3,8 @@ public delegate void TweenEventHandler(
 );
 
 public delegate float easing(
-	float t, 	// current time (between 1 and d)
+	float t, 	// current time (between 0 and d)
 	float b, 	// initial value
-	float c, 	// final value
+	float c, 	// change (final value - initial value)
 	float d 	// duration value
 );
